@@ -1,0 +1,9 @@
+using System;
+
+namespace Excel.Services
+{
+	public interface IExcelService : IDisposable
+	{
+		IExcelReader CreateReader(string filePath);
+	}
+}

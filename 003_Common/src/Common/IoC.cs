@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Cyrerio.Common
+{
+    public static class IoC
+    {
+        public static IoCProvider IoCProvider { get; } = new IoCProvider();
+    }
+
+    public class IoCProvider
+    {
+        private readonly IDictionary<Type, object> _singletonInstances = new Dictionary<Type, object>();
+        private readonly IDictionary<Type, Type> _instances = new Dictionary<Type, Type>();
+
+        public TClass Construct<TClass>(object parent) where TClass : class
+        {
+            var constructors = typeof(TClass).GetConstructors();
+            var parentProperties = parent.GetType().GetRuntimeProperties();
+
+            foreach (var constructor in constructors)
+            {
+                var parameterTypes = constructor.GetParameters().Select(parameterInfo => parameterInfo.ParameterType);
+                var parameters = parentProperties
+                    .Where(propertyInfo => parameterTypes.Contains(propertyInfo.PropertyType))
+                    .Select(propertyInfo => propertyInfo.GetValue(parent));
+
+                if (constructor.GetParameters().Length == parameters.Count())
+                {
+                    return constructor.Invoke(parameters.ToArray()) as TClass;
+                }
+            }
+
+            return null;
+        }
+
+        public TClass Construct<TClass>(object parent, object[] args) where TClass : class
+        {
+            var constructors = typeof(TClass).GetConstructors();
+            var parentProperties = parent.GetType().GetRuntimeProperties();
+
+            foreach (var constructor in constructors)
+            {
+                var parameterTypes = constructor.GetParameters().Select(parameterInfo => parameterInfo.ParameterType);
+                var parameters = parentProperties
+                    .Where(propertyInfo => parameterTypes.Contains(propertyInfo.PropertyType))
+                    .Select(propertyInfo => propertyInfo.GetValue(parent))
+                    .Concat(args).Distinct();
+
+                if (constructor.GetParameters().Length == parameters.Count())
+                {
+                    return constructor.Invoke(parameters.ToArray()) as TClass;
+                }
+            }
+
+            return null;
+        }
+
+        public TClass Construct<TClass>(object[] args) where TClass : class
+        {
+            return Activator.CreateInstance(typeof(TClass), args) as TClass;
+        }
+
+
+        public void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
+        {
+            _singletonInstances.Add(typeof(TInterface), theObject);
+        }
+
+        public T GetSingleton<T>() where T : class
+        {
+            return _singletonInstances[typeof(T)] as T;
+        }
+
+        public void RegisterInstance<TInterface>(Type theObjectType) where TInterface : class
+        {
+            _instances.Add(typeof(TInterface), theObjectType);
+        }
+
+        public T GetInstance<T>() where T : class
+        {
+            return Activator.CreateInstance(_instances[typeof(T)]) as T;
+        }
+
+        public T GetInstance<T>(object[] parameters) where T : class
+        {
+            return Activator.CreateInstance(_instances[typeof(T)], parameters) as T;
+        }
+
+        public void ClearInstance()
+        {
+            _instances.Clear();
+        }
+
+        public void ClearSingleton()
+        {
+            this._singletonInstances.Clear();
+        }
+    }
+}

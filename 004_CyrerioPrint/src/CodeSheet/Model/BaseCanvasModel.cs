@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Cyrerio.Common.Helper;
+
+namespace Cyrerio.Model
+{
+    public abstract class BaseCanvasModel
+    {
+        public Orientation Orientation { get; set; }
+
+        /// <summary>
+        /// [width, height]
+        /// </summary>
+        private double[] SizeInPaperType => PaperType.ToString().Replace("P", string.Empty)
+                                                                .Split('x')
+                                                                .Select(size => Convert.ToDouble(size)).ToArray();
+
+        /// <summary>
+        /// printer pixel width
+        /// </summary>
+        public double PixelWidth => Math.Ceiling(UnitConverter.MmToInch(PaperWidth) * printerDpi);
+
+        /// <summary>
+        /// printer pixel height
+        /// </summary>
+        public double PixelHeight => Math.Ceiling(UnitConverter.MmToInch(PaperHeight) * printerDpi);
+
+        public double PaperWidth
+        {
+            get
+            {
+                var SizeInPaperType = this.SizeInPaperType;
+
+                // PaperWidth is smaller than PaperHeight
+                if (Orientation != Orientation.Landscape)
+                {
+                    return Math.Min(SizeInPaperType.First(), SizeInPaperType.Last());
+                }
+
+                return Math.Max(SizeInPaperType.First(), SizeInPaperType.Last());
+            }
+        }
+
+        public double PaperHeight
+        {
+            get
+            {
+                var SizeInPaperType = this.SizeInPaperType;
+
+                // PaperHeight is smaller than PaperWidth
+                if (Orientation != Orientation.Portrait)
+                {
+                    return Math.Min(SizeInPaperType.First(), SizeInPaperType.Last());
+                }
+
+                return Math.Max(SizeInPaperType.First(), SizeInPaperType.Last());
+            }
+        }
+
+        public double PaperMargin { get; } = 4;
+
+        private readonly double printerDpi = 203;
+
+        public PaperType PaperType { get; set; } = PaperType.P72x48;
+
+        public abstract LabelType LabelType { get; }
+
+        public double StandardSize { get; } = 72;
+        public IList<BaseLayerModel> Layers { get; set; }
+
+        public IExcelData ExcelData { get; set; }
+
+        protected BaseCanvasModel()
+        {
+        }
+
+        public string GetInchInfo()
+        {
+            var mm = Convert.ToInt32(Math.Round(UnitConverter.MmToInch(StandardSize)));
+            var iToDevideSize = Convert.ToInt32(StandardSize / mm);
+
+            return $"{Math.Round(PaperWidth / iToDevideSize)}x{Math.Round(PaperHeight / iToDevideSize)}";
+        }
+
+        public string GetPaperInfo() => $"{GetInchInfo()} ({PaperWidth}mm x {PaperHeight}mm)";
+    }
+}

@@ -1,0 +1,11 @@
+namespace Cyrerio.Model
+{
+    public class CanvasModel : BaseCanvasModel
+    {
+        public override LabelType LabelType => LabelType.Label;
+
+        public CanvasModel()
+        {
+        }
+    }
+}

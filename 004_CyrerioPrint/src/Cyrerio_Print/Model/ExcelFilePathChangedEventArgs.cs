@@ -1,0 +1,14 @@
+using System;
+
+namespace Cyrerio.Model
+{
+    public class ExcelFilePathChangedEventArgs : EventArgs
+    {
+        public string FilePath { get; }
+
+        public ExcelFilePathChangedEventArgs(string filePath)
+        {
+            FilePath = filePath;
+        }
+    }
+}

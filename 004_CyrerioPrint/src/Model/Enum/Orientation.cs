@@ -1,0 +1,8 @@
+namespace Cyrerio.Model
+{
+    public enum Orientation
+    {
+        Landscape,
+        Portrait,
+    }
+}

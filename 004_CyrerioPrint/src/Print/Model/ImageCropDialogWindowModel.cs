@@ -1,0 +1,7 @@
+namespace Cyrerio.Model
+{
+    public class ImageCropDialogWindowModel
+    {
+        public string ImageSource { get; set; }
+    }
+}

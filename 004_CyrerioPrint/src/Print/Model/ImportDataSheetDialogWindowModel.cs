@@ -1,0 +1,7 @@
+namespace Cyrerio.Model
+{
+    public class ImportDataSheetDialogWindowModel
+    {
+        public string FilePath { get; set; }
+    }
+}

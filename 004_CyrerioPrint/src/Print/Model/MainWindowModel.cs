@@ -1,0 +1,7 @@
+namespace Cyrerio.Model
+{
+    public class MainWindowModel
+    {
+        public bool IsDisableViewVisible { get; set; }
+    }
+}

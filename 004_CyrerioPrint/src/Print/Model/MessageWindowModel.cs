@@ -1,0 +1,6 @@
+namespace Cyrerio.Model
+{
+    public class MessageWindowModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Cyrerio.UiModule
+{
+    public interface IGroupable
+    {
+        Guid Id { get; set; }
+
+        bool IsGroup { get; set; }
+    }
+}

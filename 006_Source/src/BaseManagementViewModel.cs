@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using GalaSoft.MvvmLight.Messaging;
+using Cyrerio.ViewModel.Message;
+
+namespace Cyrerio.ViewModel
+{
+    public abstract class BaseManagementViewModel<TManagementValue> : BaseViewModel
+    {
+        public BaseManagementViewModel(IMessenger messenger) : base(messenger)
+        {
+            this.Management = new Dictionary<Guid, TManagementValue>();
+
+            if (messenger != null)
+            {
+                messenger.Register<TabSelectedMessage>(this, TabSelectedMessage);
+                messenger.Register<TabClosedMessage>(this, message => this.TabClosedMessage(message.Id));
+            }
+        }
+
+        protected IDictionary<Guid, TManagementValue> Management { get; }
+
+        protected virtual void SaveCurrentStatus(Guid id, TManagementValue newManagementValue)
+        {
+            if (this.Management.ContainsKey(id))
+            {
+                this.Management[id] = newManagementValue;
+            }
+        }
+
+        protected abstract void TabSelectedMessage(TabSelectedMessage message);
+        protected abstract void TabClosedMessage(Guid id);
+    }
+}

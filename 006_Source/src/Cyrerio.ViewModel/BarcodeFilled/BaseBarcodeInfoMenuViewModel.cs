@@ -1,0 +1,9 @@
+using GalaSoft.MvvmLight.Messaging;
+
+namespace Cyrerio.ViewModel
+{
+    public class BaseBarcodeInfoMenuViewModel : BaseViewModel
+    {
+        public BaseBarcodeInfoMenuViewModel(IMessenger messenger) : base(messenger) { }
+    }
+}

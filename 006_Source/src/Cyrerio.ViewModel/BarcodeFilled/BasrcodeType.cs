@@ -1,0 +1,6 @@
+namespace Cyrerio.ViewModel
+{
+    public class BasrcodeType
+    {
+    }
+}

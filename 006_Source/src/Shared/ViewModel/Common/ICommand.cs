@@ -1,0 +1,8 @@
+namespace Cyrerio.ViewModel.Common
+{
+    public interface ICommand
+    {
+        void Execute();
+        void UnExecute();
+    }
+}

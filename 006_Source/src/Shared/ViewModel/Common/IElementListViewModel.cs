@@ -1,0 +1,7 @@
+namespace Cyrerio.ViewModel.Common
+{
+    public interface IElementListViewModel
+    {
+        bool IsContainsName(string name);
+    }
+}

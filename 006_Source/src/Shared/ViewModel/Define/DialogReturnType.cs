@@ -1,0 +1,8 @@
+namespace Cyrerio.ViewModel
+{
+    public enum DialogReturnType
+    {
+        Confirm,
+        Cancel,
+    }
+}

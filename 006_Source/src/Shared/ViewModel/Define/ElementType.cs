@@ -1,0 +1,10 @@
+namespace Cyrerio.ViewModel
+{
+    public enum ElementType
+    {
+        Back,
+        File,
+        Directory,
+        NewMemo,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Cyrerio.ViewModel
+{
+    /// <summary>
+    /// Undo or Redo
+    /// </summary>
+    public enum HistoryType
+    {
+        Undo,
+        Redo,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Cyrerio.ViewModel
+{
+    public enum HomeCategory
+    {
+        None,
+        Template,
+        My,
+        New = 4,
+    }
+}

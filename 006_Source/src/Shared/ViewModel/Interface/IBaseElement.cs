@@ -1,0 +1,7 @@
+namespace Cyrerio.ViewModel
+{
+    public interface IBaseElement
+    {
+        ElementType MenuType { get; }
+    }
+}

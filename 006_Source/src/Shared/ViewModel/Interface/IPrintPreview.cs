@@ -1,0 +1,10 @@
+using Cyrerio.Define;
+
+namespace Cyrerio.ViewModel
+{
+    public interface IPrintPreview : IIdentification
+    {
+        int RowIndex { get; set; }
+        IMemoThumbnail MemoThumbnail { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using Cyrerio.Common.CommonEnum;
+
+namespace Cyrerio.ViewModel.Message
+{
+    public class ApplyBarcodeDataMessage : BaseApplyBarcodeDataMessage
+    {
+        public override BarcodeDimension Dimension => BarcodeDimension.OneDimension;
+
+        public bool IsCaptionVisible { get; }
+
+        public ApplyBarcodeDataMessage(string data, BarcodeType type, bool isCaptionVisible)
+            : base(data, type)
+        {
+            IsCaptionVisible = isCaptionVisible;
+        }
+    }
+}

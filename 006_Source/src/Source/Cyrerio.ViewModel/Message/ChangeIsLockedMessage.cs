@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class ChangeIsLockedMessage
+    {
+        public bool IsLocked { get; }
+
+        public ChangeIsLockedMessage(bool isLocked)
+        {
+            IsLocked = isLocked;
+        }
+    }
+}

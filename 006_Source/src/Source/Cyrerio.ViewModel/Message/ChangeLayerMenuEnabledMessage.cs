@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class ChangeLayerMenuEnabledMessage
+    {
+        public bool IsEnabled { get; }
+
+        public ChangeLayerMenuEnabledMessage(bool isEnabled)
+        {
+            IsEnabled = isEnabled;
+        }
+    }
+}

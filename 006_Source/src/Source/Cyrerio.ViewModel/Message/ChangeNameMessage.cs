@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class ChangeNameMessage
+    {
+        public string Name { get; }
+
+        public ChangeNameMessage(string name)
+        {
+            Name = name;
+        }
+    }
+}

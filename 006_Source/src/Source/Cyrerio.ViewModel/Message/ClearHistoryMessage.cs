@@ -1,0 +1,9 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class ClearHistoryMessage
+    {
+        public ClearHistoryMessage()
+        {
+        }
+    }
+}

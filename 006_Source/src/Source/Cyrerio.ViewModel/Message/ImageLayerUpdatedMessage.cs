@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class ImageLayerUpdatedMessage
+    {
+        public bool IsCropModeEnabled { get; }
+
+        public ImageLayerUpdatedMessage(bool isCropModeEnabled)
+        {
+            IsCropModeEnabled = isCropModeEnabled;
+        }
+    }
+}

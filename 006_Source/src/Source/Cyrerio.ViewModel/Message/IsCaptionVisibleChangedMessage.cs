@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class IsCaptionVisibleChangedMessage
+    {
+        public bool IsCaptionVisible { get; }
+
+        public IsCaptionVisibleChangedMessage(bool isCaptionVisible)
+        {
+            IsCaptionVisible = isCaptionVisible;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class SaveRequestMessage : BaseMessage
+    {
+        public SaveRequestMessage()
+        {
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Text.RegularExpressions;
+
+namespace Cyrerio.ViewModel.Helper
+{
+
+    /// <summary>
+    /// 정규표현식을 도와주는 유틸리티 클래스
+    /// </summary>
+    public static class RegexHelper
+    {
+        public static bool ContainsNonASCIIChars(string input)
+        {
+            string pattern = @"([a-zA-Z0-9])|([\s\p{P}])";
+            string replacement = string.Empty;
+            string result = Regex.Replace(input, pattern, replacement, RegexOptions.ECMAScript);
+            return !string.IsNullOrWhiteSpace(result);
+        }
+
+        public static bool ContainsDisallowedChars(string input, string regex)
+        {
+            return !Regex.IsMatch(input, regex, RegexOptions.ECMAScript);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class DataImportedStatusChangedMessage : BaseMessage
+    {
+        public DataImportedStatusChangedMessage(bool isImported)
+        {
+            IsImported = isImported;
+        }
+
+        public bool IsImported { get; }
+    }
+}

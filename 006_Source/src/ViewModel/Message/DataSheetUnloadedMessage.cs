@@ -1,0 +1,6 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class DataSheetUnloadedMessage : BaseMessage
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Cyrerio.ViewModel.Message
+{
+    public class RowIndexChangedMessage : BaseMessage
+    {
+        public RowIndexChangedMessage(int rowIndex)
+        {
+            RowIndex = rowIndex;
+        }
+
+        public int RowIndex { get; }
+    }
+}

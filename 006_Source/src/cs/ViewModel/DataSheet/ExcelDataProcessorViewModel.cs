@@ -1,0 +1,170 @@
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
+using Cyrerio.Common.Properties;
+using Cyrerio.Model;
+using Cyrerio.ViewModel.Message;
+using System;
+using System.Linq;
+
+namespace Cyrerio.ViewModel
+{
+    public class ExcelDataProcessorViewModel : BaseDataSheetMenuViewModel
+    {
+        public ExcelDataProcessorViewModel(IMessenger messenger, DataSheetModel model)
+            : base(messenger, model)
+        {
+        }
+
+        public bool IsCanPreviousStep => Convert.ToInt32(Step) > Convert.ToInt32(ImportDataStep.Step1);
+
+        public bool IsCanNextStep
+        {
+            get
+            {
+                if (Step == ImportDataStep.Step2)
+                {
+                    return Model.SelectedColumnsIndex != null && Model.SelectedColumnsIndex.Length > 0;
+                }
+
+                return Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.Step3);
+            }
+        }
+
+        public string ChooseRowDescription => 
+            Model.DataView != null ? string.Format(Languages.Menu_ChooseRowDescription, Model.SheetName, Model.RowIndex) : string.Empty;
+
+        public string ChooseTheFieldsDescription => Model.DataView != null && Model.SelectedColumnsIndex != null ?
+            string.Join(", ", Model.DataView[Model.RowIndex].Row.ItemArray.Where((item, index) => Model.SelectedColumnsIndex.Contains(index))).Trim() : string.Empty;
+
+        public int MinRange => Model.RowIndex + 1;
+
+        public int MaxRange => Model.DataView != null ? Model.DataView.Count - 1 : Model.RowIndex;
+
+        public int StartRangeIndex
+        {
+            get => Model.StartRangeIndex;
+            set
+            {
+                Model.StartRangeIndex = value;
+                RaisePropertyChanged(() => StartRangeIndex);
+            }
+        }
+
+        public int EndRangeIndex
+        {
+            get => Model.EndRangeIndex;
+            set
+            {
+                Model.EndRangeIndex = value;
+                RaisePropertyChanged(() => EndRangeIndex);
+            }
+        }
+
+        public string PreviousStepDescription => IsCanPreviousStep ? "이전" : "파일 다시 불러오기";
+
+        public string NextStepDescription => IsCanNextStep && Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.Step2) ? "다음" : "완료";
+
+        public RelayCommand OnPreviousStepCommand => new RelayCommand(() =>
+        {
+            if (Step != ImportDataStep.Step1)
+            {
+                Step = GetPrevious(Step);
+            }
+            else
+            {
+                MessengerInstance.Send(new ReloadExcelFileMessage());
+            }
+        });
+
+        public RelayCommand OnNextStepCommand => new RelayCommand(() =>
+        {
+            if (Step != ImportDataStep.Step3)
+            {
+                Step = GetNext(Step);
+            }
+            else
+            {
+                MessengerInstance.Send(new DataSheetInitializedMessage(Model.Clone() as DataSheetModel));
+            }
+        });
+
+        public bool HasError => StartRangeHasError || EndRangeHasError;
+
+        private bool StartRangeHasError { get; set; }
+
+        private bool EndRangeHasError { get; set; }
+
+        public RelayCommand<bool> OnStartRangeHasErrorChangedCommand => new RelayCommand<bool>(hasError =>
+        {
+            StartRangeHasError = hasError;
+            RaisePropertyChanged(() => HasError);
+        });
+
+        public RelayCommand<bool> OnEndRangeHasErrorChangedCommand => new RelayCommand<bool>(hasError =>
+        {
+            EndRangeHasError = hasError;
+            RaisePropertyChanged(() => HasError);
+        });
+
+        private void InvalidateWrongRange()
+        {
+            if (MinRange >= StartRangeIndex || StartRangeIndex >= EndRangeIndex)
+            {
+                StartRangeIndex = MinRange;
+            }
+
+            if (EndRangeIndex >= MaxRange || EndRangeIndex <= StartRangeIndex)
+            {
+                EndRangeIndex = MaxRange;
+            }
+        }
+
+        protected override void OnStepChanged(StepChangedEventArgs e)
+        {
+            RaisePropertyChanged(() => PreviousStepDescription);
+            RaisePropertyChanged(() => NextStepDescription);
+
+            base.OnStepChanged(e);
+        }
+
+        protected override void OnDataChanged(ExcelDataChangedEventArgs e)
+        {
+            RaisePropertyChanged(() => ChooseRowDescription);
+            RaisePropertyChanged(() => ChooseTheFieldsDescription);
+
+            if (e.Data != null)
+            {
+                InvalidateWrongRange();
+                RaisePropertyChanged(() => MaxRange);
+            }
+        }
+
+        protected override void OnRowIndexChanged(ExcelRowIndexChanged e)
+        {
+            RaisePropertyChanged(() => ChooseRowDescription);
+            RaisePropertyChanged(() => ChooseTheFieldsDescription);
+            InvalidateWrongRange();
+            RaisePropertyChanged(() => MinRange);
+        }
+
+        protected override void OnSelectedColumnsIndexChanged(ExcelSelectedColumnsIndexChanged e)
+        {
+            RaisePropertyChanged(() => IsCanNextStep);
+            RaisePropertyChanged(() => ChooseTheFieldsDescription);
+        }
+
+        private ImportDataStep GetPrevious(ImportDataStep step)
+        {
+            if (step == ImportDataStep.Step3) return ImportDataStep.Step2;
+            else if (step == ImportDataStep.Step2) return ImportDataStep.Step1;
+            return step;
+        }
+
+        private ImportDataStep GetNext(ImportDataStep step)
+        {
+            if (step == ImportDataStep.Step1) return ImportDataStep.Step2;
+            else if (step == ImportDataStep.Step2) return ImportDataStep.Step3;
+            return step;
+        }
+    }
+}
