@@ -2,6 +2,7 @@ using System;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using Cyrerio.Common;
+using CommonEnum = Cyrerio.Common.CommonEnum;
 using Cyrerio.Common.Layer;
 using Cyrerio.Define.EventArgsFilter;
 using Cyrerio.Model;
@@ -21,7 +22,7 @@ namespace Cyrerio.ViewModel
         {
         }
 
-        public override LayerType LayerType => this.LayerModel.Dimension == CommonEnum.BarcodeDimension.OneDim ? LayerType.Barcode : LayerType.QRCode;
+        public override LayerType LayerType => this.LayerModel.Dimension == CommonEnum.BarcodeDimension.OneD ? LayerType.Barcode : LayerType.QRCode;
 
         public IBaseBarcodeLayer BaseBarcodeLayer => this.LayerModel.BaseBarcodeLayer;
 

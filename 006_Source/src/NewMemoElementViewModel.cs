@@ -39,7 +39,7 @@ namespace Cyrerio.ViewModel
         private void InitializeMemoThumbnail(CanvasModel model)
         {
             using (var canvasViewModel = new CanvasViewModel(model))
-            using (var thumbnailHelper = IoC.IoCProvider.GetInstance<Define.Helper.IThumbnailHelper>(canvasViewModel))
+            using (var thumbnailHelper = Cyrerio.Common.IoC.IoCProvider.GetInstance<Define.Helper.IThumbnailHelper>(canvasViewModel))
             {
                 this.MemoThumbnail = new MemoThumbnailViewModel
                 {

@@ -20,7 +20,7 @@ namespace Cyrerio.ViewModel
                     var canvasModel = new CanvasModel();
 
                     canvasModel.PaperType = paperType;
-                    canvasModel.Orientation = paperType == PaperType.Letter ? Orientation.Landscape : Orientation.Portrait;
+                    canvasModel.Orientation = paperType == PaperType.P72x20 ? Orientation.Landscape : Orientation.Portrait;
 
                     return canvasModel.GetInchInfo();
                 }

@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace Cyrerio.Common
+namespace Cyrerio.Common.IoC
 {
-    public static class IoC
+    public static class IoCProvider
     {
-        public static IoCProvider IoCProvider { get; } = new IoCProvider();
-    }
+        private static readonly IDictionary<Type, object> _singletonInstances = new Dictionary<Type, object>();
+        private static readonly IDictionary<Type, Type> _instances = new Dictionary<Type, Type>();
 
-    public class IoCProvider
-    {
-        private readonly IDictionary<Type, object> _singletonInstances = new Dictionary<Type, object>();
-        private readonly IDictionary<Type, Type> _instances = new Dictionary<Type, Type>();
-
-        public TClass Construct<TClass>(object parent) where TClass : class
+        public static TClass Construct<TClass>(object parent) where TClass : class
         {
             var constructors = typeof(TClass).GetConstructors();
             var parentProperties = parent.GetType().GetRuntimeProperties();
@@ -36,7 +31,7 @@ namespace Cyrerio.Common
             return null;
         }
 
-        public TClass Construct<TClass>(object parent, object[] args) where TClass : class
+        public static TClass Construct<TClass>(object parent, params object[] args) where TClass : class
         {
             var constructors = typeof(TClass).GetConstructors();
             var parentProperties = parent.GetType().GetRuntimeProperties();
@@ -58,45 +53,45 @@ namespace Cyrerio.Common
             return null;
         }
 
-        public TClass Construct<TClass>(object[] args) where TClass : class
+        public static TClass Construct<TClass>(object[] args) where TClass : class
         {
             return Activator.CreateInstance(typeof(TClass), args) as TClass;
         }
 
 
-        public void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
+        public static void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
         {
             _singletonInstances.Add(typeof(TInterface), theObject);
         }
 
-        public T GetSingleton<T>() where T : class
+        public static T GetSingleton<T>() where T : class
         {
             return _singletonInstances[typeof(T)] as T;
         }
 
-        public void RegisterInstance<TInterface>(Type theObjectType) where TInterface : class
+        public static void RegisterInstance<TInterface>(Type theObjectType) where TInterface : class
         {
             _instances.Add(typeof(TInterface), theObjectType);
         }
 
-        public T GetInstance<T>() where T : class
+        public static T GetInstance<T>() where T : class
         {
             return Activator.CreateInstance(_instances[typeof(T)]) as T;
         }
 
-        public T GetInstance<T>(object[] parameters) where T : class
+        public static T GetInstance<T>(params object[] parameters) where T : class
         {
             return Activator.CreateInstance(_instances[typeof(T)], parameters) as T;
         }
 
-        public void ClearInstance()
+        public static void ClearInstance()
         {
             _instances.Clear();
         }
 
-        public void ClearSingleton()
+        public static void ClearSingleton()
         {
-            this._singletonInstances.Clear();
+            _singletonInstances.Clear();
         }
     }
 }

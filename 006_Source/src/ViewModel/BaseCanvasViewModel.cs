@@ -14,11 +14,11 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using static Cyrerio.Common.CommonEnum;
+using Cyrerio.Common.CommonEnum;
 
 namespace Cyrerio.ViewModel
 {
-    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel> where TCanvasModel : BaseCanvasModel
+    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel>, IDisposable where TCanvasModel : BaseCanvasModel
     {
         #region Properties
 
@@ -175,8 +175,8 @@ namespace Cyrerio.ViewModel
                 Width = PixelWidth,
                 Height = PixelHeight,
                 Name = GetLayerName(layerType),
-                Dimension = layerType == LayerType.Barcode ? BarcodeDimension.OneDimension : BarcodeDimension.TwoDimension,
-                BarcodeType = layerType == LayerType.Barcode ? BarcodeType.Code25Interleaved : BarcodeType.QRCode
+                Dimension = layerType == LayerType.Barcode ? BarcodeDimension.OneD : BarcodeDimension.TwoD,
+                BarcodeType = layerType == LayerType.Barcode ? BarcodeType.CODE128 : BarcodeType.QR
             };
             Add(layerModel);
         }
@@ -298,7 +298,7 @@ namespace Cyrerio.ViewModel
 
         protected void Swap(BaseLayerModel layerModel, SwapType swapType)
         {
-            int value = swapType == SwapType.ToUp ? 1 : -1;
+            int value = swapType == SwapType.Forward ? 1 : -1;
             int targetIndex = IndexOf(layerModel) + value;
 
             if (targetIndex >= 0 && targetIndex < Layers.Count)

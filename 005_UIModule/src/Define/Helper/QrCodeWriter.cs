@@ -3,7 +3,6 @@ using QRCoder;
 using System;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Cyrerio.Common.Extensions;
 using Cyrerio.Common.Helper;
 using Cyrerio.Common.CommonEnum;
 

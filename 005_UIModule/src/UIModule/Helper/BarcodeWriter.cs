@@ -11,7 +11,7 @@ namespace Cyrerio.UiModule.Helper
     /// <summary>
     /// 条码写入器。
     /// </summary>
-    public class BarcodeWriter : IBarcodeWriter<Geometry>
+    public class BarcodeWriter : Interface.IBarcodeWriter<Geometry>
     {
         private global::ZXing.BarcodeWriter _barcodeWriter;
 

@@ -6,6 +6,7 @@ using Cyrerio.Model;
 using Cyrerio.ViewModel.Command;
 using Cyrerio.ViewModel.Message;
 using Cyrerio.Common;
+using CommonEnum = Cyrerio.Common.CommonEnum;
 using Cyrerio.Common.Helper;
 using Cyrerio.Common.Properties;
 using Cyrerio.ViewModel.Common;
@@ -168,7 +169,7 @@ namespace Cyrerio.ViewModel
         private bool CheckValidBarcodeData(BarcodeContainerLayerViewModel layerViewModel, string newData)
         {
             // 1D Barcode 경우
-            if (layerViewModel.Dimension == CommonEnum.BarcodeDimension.OneDimension
+            if (layerViewModel.Dimension == CommonEnum.BarcodeDimension.OneD
                 && RegexHelper.ContainsNonASCIIChars(newData))
             {
                 using (var messageBox = IoCProvider.Construct<MessageWindowViewModel>(this))
@@ -199,7 +200,7 @@ namespace Cyrerio.ViewModel
                     // Code128 로 타입 변경
                     if (messageBox.ReturnType == DialogReturnType.Confirm)
                     {
-                        layerViewModel.Type = CommonEnum.BarcodeType.Code128;
+                        layerViewModel.Type = CommonEnum.BarcodeType.CODE128;
                     }
 
                     return messageBox.ReturnType == DialogReturnType.Confirm;

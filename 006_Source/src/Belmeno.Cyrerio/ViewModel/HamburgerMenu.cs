@@ -84,7 +84,7 @@ namespace Cyrerio.ViewModel
         /// <summary>
         /// 종료 버튼 클릭 커맨드
         /// </summary>
-        public Command.RelayCommand OnExitCommand => new Command.RelayCommand(() => Exit?.Invoke(this, EventArgs.Empty));
+        public GalaSoft.MvvmLight.Command.RelayCommand OnExitCommand => new GalaSoft.MvvmLight.Command.RelayCommand(() => Exit?.Invoke(this, EventArgs.Empty));
 
         /// <summary>
         /// 캔버스 뷰모델 메뉴 리스트 초기화
@@ -93,7 +93,7 @@ namespace Cyrerio.ViewModel
         {
             foreach (HamburgerMenuType item in Enum.GetValues(typeof(HamburgerMenuType)).Cast<HamburgerMenuType>())
             {
-                if((int)item < (int)HamburgerMenuType.Setting)
+                if((int)item < (int)HamburgerMenuType.ProgramInfo)
                 {
                     CanvasMenus.Add(CreateHamburgerMenuItem(item));
                 }
@@ -107,7 +107,7 @@ namespace Cyrerio.ViewModel
         {
             foreach (HamburgerMenuType item in Enum.GetValues(typeof(HamburgerMenuType)).Cast<HamburgerMenuType>())
             {
-                if((int)item >= (int)HamburgerMenuType.Setting)
+                if((int)item >= (int)HamburgerMenuType.ProgramInfo)
                 {
                    BaseMenus.Add(CreateHamburgerMenuItem(item));
                 }

@@ -40,7 +40,7 @@ namespace Cyrerio.ViewModel
             {
                 if (currentType < BarcodeType.QR)
                 {
-                    var typeItem = CreateBarcodeTypeItem(currentType, BarcodeDimension.Dimension);
+                    var typeItem = CreateBarcodeTypeItem(currentType, BarcodeDimension.OneD);
                     typeItem.BarcodeTypeItemSelected += OnBarcodeTypeItemSelected;
                     Barcode1Ds.Add(typeItem);
                 }
@@ -53,7 +53,7 @@ namespace Cyrerio.ViewModel
             {
                 if (currentType >= BarcodeType.QR)
                 {
-                    var typeItem = CreateBarcodeTypeItem(currentType, BarcodeDimension.SecondDimension);
+                    var typeItem = CreateBarcodeTypeItem(currentType, BarcodeDimension.TwoD);
                     typeItem.BarcodeTypeItemSelected += OnBarcodeTypeItemSelected;
                     Barcode2Ds.Add(typeItem);
                 }

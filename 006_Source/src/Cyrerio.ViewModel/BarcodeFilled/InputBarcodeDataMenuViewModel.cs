@@ -81,11 +81,11 @@ namespace Cyrerio.ViewModel
         {
             get => new RelayCommand(() =>
             {
-                if(BarcodeContainerLayer.Dimension == BarcodeDimension.Dimension)
+                if(BarcodeContainerLayer.Dimension == BarcodeDimension.OneD)
                 {
                     MessengerInstance.Send(new ApplyBarcodeDataMessage(Data, BarcodeContainerLayer.Type, BarcodeContainerLayer.GetBarcodeLayerModel().IsCaptionVisible));
                 }
-                else if (BarcodeContainerLayer.Dimension == BarcodeDimension.SecondDimension)
+                else if (BarcodeContainerLayer.Dimension == BarcodeDimension.TwoD)
                 {
                     MessengerInstance.Send(new ApplyQRCodeDataMessage(Data, BarcodeContainerLayer.GetQRCodeLayerModel().ECCLevel));
                 }
@@ -156,7 +156,7 @@ namespace Cyrerio.ViewModel
                                                 .Append("데이터를 자르시겠습니까?").ToString();
                     viewModel.ShowDialog();
 
-                    return (viewModel.ReturnType != ReturnType.Cancel);
+                    return (viewModel.ReturnType != DialogReturnType.Cancel);
                 }
             }
 

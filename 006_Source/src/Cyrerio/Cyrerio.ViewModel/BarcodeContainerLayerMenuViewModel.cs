@@ -12,7 +12,7 @@ namespace Cyrerio.ViewModel
         private BarcodeType _type;
 
         public BarcodeContainerLayerMenuViewModel(IMessenger messenger)
-            : base(messenger, LayerType.BarcodeContainer)
+            : base(messenger, LayerType.Barcode | LayerType.QRCode)
         {
         }
 

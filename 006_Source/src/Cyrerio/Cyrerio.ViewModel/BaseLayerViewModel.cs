@@ -11,6 +11,11 @@ namespace Cyrerio.ViewModel
     public abstract class BaseLayerViewModel<TLayerModel> : BaseSelectableViewModel, ILayerViewModel<TLayerModel>, IDisposable
          where TLayerModel : BaseLayerModel
     {
+        public BaseLayerViewModel(IMessenger messenger)
+            : base(messenger)
+        {
+        }
+
         public BaseLayerViewModel(IMessenger messenger, TLayerModel layerModel)
             : base(messenger)
         {

@@ -1,4 +1,3 @@
-using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Cyrerio.Common.IoC;
 using Cyrerio.Define;

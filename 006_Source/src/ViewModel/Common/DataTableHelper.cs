@@ -152,7 +152,7 @@ namespace Cyrerio.ViewModel.Helper
             return rowColumns.All(column => string.IsNullOrEmpty(column));
         }
 
-        public static string GetPlainSheetName(string sheetName)
+        public static string GetPlainSheetName(this string sheetName)
         {
             if (!IsPlainSheetName(sheetName))
             {
@@ -162,7 +162,7 @@ namespace Cyrerio.ViewModel.Helper
             return sheetName;
         }
 
-        public static string GetSheetName(string plainSheetName)
+        public static string GetSheetName(this string plainSheetName)
         {
             if (IsPlainSheetName(plainSheetName))
             {

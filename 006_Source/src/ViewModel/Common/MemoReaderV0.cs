@@ -5,7 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Cyrerio.Common;
+using Cyrerio.Common.Data;
 using Cyrerio.Define;
+using Cyrerio.Define.Data;
 using Cyrerio.Define.Helper;
 using Cyrerio.Model;
 using Cyrerio.ViewModel.Message;
@@ -120,7 +122,7 @@ namespace Cyrerio.ViewModel.Common
         public override IMemoThumbnail GetThumbnail()
         {
             using (var viewModel = new CanvasViewModel(Model as CanvasModel))
-            using (var helper = IoC.IoCProvider.GetInstance<IThumbnailHelper>(viewModel))
+            using (var helper = Cyrerio.Common.IoC.IoCProvider.GetInstance<IThumbnailHelper>(viewModel))
             {
                 return new MemoThumbnailViewModel()
                 {
@@ -134,7 +136,7 @@ namespace Cyrerio.ViewModel.Common
 
         public override async Task<IMemoThumbnail> GetThumbnailAsync()
         {
-            return await IoC.IoCProvider.GetSingleton<IDispatherService>().RunAsync(() =>
+            return await Cyrerio.Common.IoC.IoCProvider.GetSingleton<IDispatherService>().RunAsync(() =>
             {
                 return GetThumbnail();
             });
@@ -172,9 +174,28 @@ namespace Cyrerio.ViewModel.Common
             return layers;
         }
 
+        private T CreateLayer<T>(IEnumerable<JProperty> jProperties) where T : BaseLayerModel, new()
+        {
+            var model = new T();
+            foreach (var propertyInfo in GetPropertyInfos(typeof(T)).Where(info => info.GetSetMethod() != null))
+            {
+                var jProperty = jProperties.FirstOrDefault(property => property.Name == propertyInfo.Name);
+                if (jProperty == null || jProperty.Value.Type == JTokenType.Null)
+                {
+                    continue;
+                }
+
+                propertyInfo.SetValue(model, propertyInfo.PropertyType == typeof(IRect)
+                    ? Rect.Parse(jProperty.Value.Value<string>())
+                    : jProperty.Value.ToObject(propertyInfo.PropertyType));
+            }
+
+            return model;
+        }
+
         private BaseBarcodeLayerModel CreateBaseBarcodeLayer(IEnumerable<JProperty> jProperties, Cyrerio.Common.CommonEnum.BarcodeDimension dimension)
         {
-            var model = Activator.CreateInstance(dimension == Cyrerio.Common.CommonEnum.BarcodeDimension.OneDimension ? typeof(BarcodeLayerModel) : typeof(QRCodeLayerModel));
+            var model = Activator.CreateInstance(dimension == Cyrerio.Common.CommonEnum.BarcodeDimension.OneD ? typeof(BarcodeLayerModel) : typeof(QRCodeLayerModel));
             var property = jProperties.FirstOrDefault(jProperty => jProperty.Name == model.GetType().Name);
             if (property != null)
             {

@@ -256,6 +256,20 @@ namespace Cyrerio.ViewModel
             }
             return false;
         }
+        private bool CheckContainsInvalidFileNameChars(string newMemoName)
+        {
+            if (newMemoName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
+            {
+                using (var window = IoCProvider.Construct<MessageWindowViewModel>(this))
+                {
+                    window.Title = Languages.Menu_Warning;
+                    window.Message = "메모명에 다음 문자는 사용할 수 없습니다" + Environment.NewLine + "\\ / : * ? \" < > |";
+                    window.ShowDialog();
+                }
+                return true;
+            }
+            return false;
+        }
         private bool CheckExistMemoName(string newMemoName)
         {
             if (File.Exists(Path.Combine(Info.Directory.FullName, Singleton<MemoManager>.Instance.GetMemoName(newMemoName))))

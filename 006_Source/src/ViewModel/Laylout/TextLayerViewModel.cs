@@ -6,7 +6,7 @@ using Cyrerio.Define;
 using Cyrerio.Define.EventArgsFilter;
 using Cyrerio.Model;
 using Cyrerio.ViewModel.Message;
-using static Cyrerio.Common.CommonEnum;
+using Cyrerio.Common.CommonEnum;
 
 namespace Cyrerio.ViewModel
 {

@@ -6,7 +6,6 @@ using Cyrerio.Common;
 using Cyrerio.Common.IoC;
 using Cyrerio.Define;
 using Cyrerio.Define.EventArgsFilter;
-using Cyrerio.ViewModel.Enum;
 using Cyrerio.ViewModel.Message;
 using Cyrerio.ViewModel.Module;
 using System.Reflection;

@@ -328,7 +328,7 @@ namespace Cyrerio.ViewModel
             {
                 using (MessageWindowViewModel messageWindowViewModel = IoCProvider.Construct<MessageWindowViewModel>(this))
                 {
-                    messageWindowViewModel.Title = Common.Properties.Languages.Menu_Error;
+                    messageWindowViewModel.Title = Cyrerio.Common.Properties.Languages.Menu_Error;
                     messageWindowViewModel.Message =
                         $"{Path.GetFileNameWithoutExtension(e.Info.FullName)} 파일을 찾을 수 없습니다{Environment.NewLine}"
                         + "파일의 이름이 변경되었거나 이동 또는 삭제되었을 수 있습니다";

@@ -67,7 +67,7 @@ namespace Cyrerio.ViewModel
                         foreach (Model.Orientation orientation in Enum.GetValues(typeof(Model.Orientation)).Cast<Model.Orientation>())
                         {
                             BaseMemoPreviews.Add(CreateNewMemoElement(paperType, orientation));
-                            if (paperType == Model.PaperType.Square) break;
+                            if (paperType == Model.PaperType.P72x72) break;
                         }
                     }
                 });

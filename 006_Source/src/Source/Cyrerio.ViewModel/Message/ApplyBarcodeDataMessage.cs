@@ -4,7 +4,7 @@ namespace Cyrerio.ViewModel.Message
 {
     public class ApplyBarcodeDataMessage : BaseApplyBarcodeDataMessage
     {
-        public override BarcodeDimension Dimension => BarcodeDimension.OneDimension;
+        public override BarcodeDimension Dimension => BarcodeDimension.OneD;
 
         public bool IsCaptionVisible { get; }
 

@@ -4,12 +4,12 @@ namespace Cyrerio.ViewModel.Message
 {
     public class ApplyQRCodeDataMessage : BaseApplyBarcodeDataMessage
     {
-        public override BarcodeDimension Dimension => BarcodeDimension.TwoDimension;
+        public override BarcodeDimension Dimension => BarcodeDimension.TwoD;
 
         public ECCLevel ECCLevel { get; }
 
         public ApplyQRCodeDataMessage(string data, ECCLevel eccLevel)
-            : base(data, BarcodeType.QRCode)
+            : base(data, BarcodeType.QR)
         {
             ECCLevel = eccLevel;
         }

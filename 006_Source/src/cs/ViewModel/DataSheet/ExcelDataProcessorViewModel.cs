@@ -15,18 +15,18 @@ namespace Cyrerio.ViewModel
         {
         }
 
-        public bool IsCanPreviousStep => Convert.ToInt32(Step) > Convert.ToInt32(ImportDataStep.Step1);
+        public bool IsCanPreviousStep => Convert.ToInt32(Step) > Convert.ToInt32(ImportDataStep.ChooseRow);
 
         public bool IsCanNextStep
         {
             get
             {
-                if (Step == ImportDataStep.Step2)
+                if (Step == ImportDataStep.ChooseTheFields)
                 {
                     return Model.SelectedColumnsIndex != null && Model.SelectedColumnsIndex.Length > 0;
                 }
 
-                return Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.Step3);
+                return Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.SelectDataFieldRange);
             }
         }
 
@@ -62,11 +62,11 @@ namespace Cyrerio.ViewModel
 
         public string PreviousStepDescription => IsCanPreviousStep ? "이전" : "파일 다시 불러오기";
 
-        public string NextStepDescription => IsCanNextStep && Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.Step2) ? "다음" : "완료";
+        public string NextStepDescription => IsCanNextStep && Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.ChooseTheFields) ? "다음" : "완료";
 
         public RelayCommand OnPreviousStepCommand => new RelayCommand(() =>
         {
-            if (Step != ImportDataStep.Step1)
+            if (Step != ImportDataStep.ChooseRow)
             {
                 Step = GetPrevious(Step);
             }
@@ -78,7 +78,7 @@ namespace Cyrerio.ViewModel
 
         public RelayCommand OnNextStepCommand => new RelayCommand(() =>
         {
-            if (Step != ImportDataStep.Step3)
+            if (Step != ImportDataStep.SelectDataFieldRange)
             {
                 Step = GetNext(Step);
             }
@@ -155,15 +155,15 @@ namespace Cyrerio.ViewModel
 
         private ImportDataStep GetPrevious(ImportDataStep step)
         {
-            if (step == ImportDataStep.Step3) return ImportDataStep.Step2;
-            else if (step == ImportDataStep.Step2) return ImportDataStep.Step1;
+            if (step == ImportDataStep.SelectDataFieldRange) return ImportDataStep.ChooseTheFields;
+            else if (step == ImportDataStep.ChooseTheFields) return ImportDataStep.ChooseRow;
             return step;
         }
 
         private ImportDataStep GetNext(ImportDataStep step)
         {
-            if (step == ImportDataStep.Step1) return ImportDataStep.Step2;
-            else if (step == ImportDataStep.Step2) return ImportDataStep.Step3;
+            if (step == ImportDataStep.ChooseRow) return ImportDataStep.ChooseTheFields;
+            else if (step == ImportDataStep.ChooseTheFields) return ImportDataStep.SelectDataFieldRange;
             return step;
         }
     }

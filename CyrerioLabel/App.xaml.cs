@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Cyrerio.Label
+{
+    public partial class App : Application
+    {
+    }
+}
