@@ -18,7 +18,7 @@ using Cyrerio.Common.CommonEnum;
 
 namespace Cyrerio.ViewModel
 {
-    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel>, IDisposable where TCanvasModel : BaseCanvasModel
+    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel>, IDisposable, IDocument, IThumbnailContext where TCanvasModel : BaseCanvasModel
     {
         #region Properties
 
@@ -73,7 +73,10 @@ namespace Cyrerio.ViewModel
 
         public void UpdateCanvas(BaseCanvasModel model) => IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(() =>
         {
+            Model = model as TCanvasModel;
+            IsInitializeLayer = false;
             UpdateLayers(model.Layers);
+            IsInitializeLayer = true;
             RequestUpdatePrintPreview();
         });
 
@@ -354,6 +357,7 @@ namespace Cyrerio.ViewModel
             messenger.Register<RemoveLayerMessage>(this, OnRemoveLayerMessage);
             messenger.Register<SwapLayerMessage>(this, OnSwapLayerMessage);
             messenger.Register<ChangeIsLockedMessage>(this, OnChangeIsLockedMessage);
+            messenger.Register<ChangeFlipMessage>(this, OnChangeFlipMessage);
             messenger.Register<SelectLayerMessage>(this, message => Select(FindLayer(message.HashCode)));
             messenger.Register<TransformChangedMessage>(this, OnTransformChangedMessage);
             messenger.Register<DataSheetInitializedMessage>(this, OnDataSheetInitializedMessage);
@@ -376,6 +380,14 @@ namespace Cyrerio.ViewModel
 
         protected virtual void OnAddLayerMessage<TData>(AddLayerMessage<TData> message)
         {
+            if (message.Data is string filePath)
+            {
+                CreateImageLayer(filePath, message.X, message.Y);
+            }
+            else if (message.Data is int columnIndex)
+            {
+                CreateTextLayer(message.X, message.Y, columnIndex);
+            }
         }
 
         protected virtual void OnRemoveLayerMessage(RemoveLayerMessage message)
@@ -402,6 +414,21 @@ namespace Cyrerio.ViewModel
 
                 command.Execute();
                 RequestAddHistory(command);
+            }
+        }
+
+        protected virtual void OnChangeFlipMessage(ChangeFlipMessage message)
+        {
+            if (IsAnySelectedLayer && SelectedLayer is ImageLayerViewModel)
+            {
+                int hashCode = SelectedLayer.LayerModel.GetHashCode();
+                BaseLayerCommand command = message.ChangeVerticalFlip
+                    ? new ChangeVerticalFlipCommand(Layers, hashCode)
+                    : (BaseLayerCommand)new ChangeHorizontalFlipCommand(Layers, hashCode);
+
+                command.Execute();
+                RequestAddHistory(command);
+                RequestUpdatePrintPreview();
             }
         }
 
