@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Cyrerio.Common;
@@ -43,6 +44,7 @@ namespace Cyrerio.Tests
             IoCProvider.ClearInstance();
             IoCProvider.RegisterSingleton<IDispatherService>(new InlineDispatcher());
             IoCProvider.RegisterSingleton<IImageHelper>(new FileImageHelper());
+            IoCProvider.RegisterSingleton<IFontHelper>(new InstalledFontHelper());
             IoCProvider.RegisterInstance<IWindowService>(typeof(UserWindowService));
             IoCProvider.RegisterInstance<IOpenFileDialog>(typeof(UserOpenFileDialog));
             IoCProvider.RegisterInstance<IThumbnailHelper>(typeof(BytesThumbnailHelper));
@@ -100,6 +102,13 @@ namespace Cyrerio.Tests
         public string GetBase64StringFromImage(string filePath) => Convert.ToBase64String(File.ReadAllBytes(filePath));
         public byte[] GetBytesFromImage(string filePath) => File.ReadAllBytes(filePath);
         public byte[] GetBytesFromImage(string filePath, double pixelWidth, double pixelHeight) => File.ReadAllBytes(filePath);
+    }
+
+    internal class InstalledFontHelper : IFontHelper
+    {
+        public string[] InstalledFontFamilies => new[] { "Arial", "Gulim" };
+        public bool IsContain(string fontName) => InstalledFontFamilies.Contains(fontName);
+        public IFontFace[] GetFontFamilyFaces(string fontFamilyName) => new IFontFace[] { new Common.Data.FontFace { Name = "Regular", Style = "Normal", Weight = "Normal", Stretch = "Normal" } };
     }
 
     internal class BytesThumbnailHelper : IThumbnailHelper

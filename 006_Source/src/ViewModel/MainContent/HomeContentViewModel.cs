@@ -43,7 +43,7 @@ namespace Cyrerio.ViewModel
         }
         private void InitializeMemoListViews()
         {
-            MemoListViews.Add(IoCProvider.Construct<MemoListViewModel>(this, HomeCategory.My | HomeCategory.New));
+            MemoListViews.Add(IoCProvider.Construct<MemoListViewModel>(this, HomeCategory.Template | HomeCategory.My | HomeCategory.New));
             MemoListViews.Add(IoCProvider.Construct<NewMemoListViewModel>(this, HomeCategory.New));
             SelectCategory(HomeCategory.My);
         }
