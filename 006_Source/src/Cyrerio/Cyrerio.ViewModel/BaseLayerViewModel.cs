@@ -12,7 +12,7 @@ namespace Cyrerio.ViewModel
          where TLayerModel : BaseLayerModel
     {
         public BaseLayerViewModel(IMessenger messenger)
-            : base(messenger)
+            : this(messenger, Activator.CreateInstance<TLayerModel>())
         {
         }
 

@@ -126,7 +126,7 @@ namespace Cyrerio.ViewModel
                     InitializeRowCheckBoxChecked(ref dataTable);
                     InitializeSheets(_reader.GetSheetNames().ToArray(), _reader.SheetName);
                     SheetName = _reader.SheetName;
-                    Step = ImportDataStep.Unknown;
+                    Step = ImportDataStep.ChooseRow;
                     Model.FilePath = filePath;
                 }
                 catch (InvalidOperationException exception)
