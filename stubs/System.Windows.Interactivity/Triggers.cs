@@ -1,6 +1,5 @@
 // Stand-in for System.Windows.Interactivity (Blend SDK, not served here): only what this program calls.
 using System.Reflection;
-using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media.Animation;
 
@@ -141,45 +140,5 @@ namespace System.Windows.Interactivity
 
         // Bound to any (object, XxxEventArgs) event delegate through parameter contravariance.
         private void OnEvent(object sender, EventArgs e) => InvokeActions(e);
-    }
-
-    // Executes Command with CommandParameter, or with the trigger's parameter (the event args) when CommandParameter is unset.
-    public sealed class InvokeCommandAction : TriggerAction
-    {
-        public static readonly DependencyProperty CommandProperty = DependencyProperty.Register(
-            nameof(Command), typeof(ICommand), typeof(InvokeCommandAction), new PropertyMetadata(null));
-
-        public static readonly DependencyProperty CommandParameterProperty = DependencyProperty.Register(
-            nameof(CommandParameter), typeof(object), typeof(InvokeCommandAction), new PropertyMetadata(null));
-
-        public ICommand Command
-        {
-            get => (ICommand)GetValue(CommandProperty);
-            set => SetValue(CommandProperty, value);
-        }
-
-        public object CommandParameter
-        {
-            get => GetValue(CommandParameterProperty);
-            set => SetValue(CommandParameterProperty, value);
-        }
-
-        protected override Freezable CreateInstanceCore() => new InvokeCommandAction();
-
-        protected override void Invoke(object parameter)
-        {
-            if (AssociatedObject == null)
-            {
-                return;
-            }
-
-            var command = Command;
-            var argument = ReadLocalValue(CommandParameterProperty) == DependencyProperty.UnsetValue ? parameter : CommandParameter;
-
-            if (command != null && command.CanExecute(argument))
-            {
-                command.Execute(argument);
-            }
-        }
     }
 }
