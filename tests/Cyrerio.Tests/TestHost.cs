@@ -111,10 +111,12 @@ namespace Cyrerio.Tests
         public IFontFace[] GetFontFamilyFaces(string fontFamilyName) => new IFontFace[] { new Common.Data.FontFace { Name = "Regular", Style = "Normal", Weight = "Normal", Stretch = "Normal" } };
     }
 
+    /// <summary>Stands for the rendered canvas: one byte, the number of layers drawn.</summary>
     internal class BytesThumbnailHelper : IThumbnailHelper
     {
-        public BytesThumbnailHelper(IThumbnailContext context) { }
-        public byte[] Create() => new byte[] { 1 };
+        private readonly IThumbnailContext _context;
+        public BytesThumbnailHelper(IThumbnailContext context) { _context = context; }
+        public byte[] Create() => new[] { (byte)((_context as ViewModel.CanvasViewModel)?.Layers.Count ?? 0) };
         public Task<byte[]> CreateAsync() => Task.FromResult(Create());
         public void Dispose() { }
     }

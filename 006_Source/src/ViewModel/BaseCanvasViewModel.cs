@@ -457,7 +457,7 @@ namespace Cyrerio.ViewModel
                 }
             }
 
-            RequestUpdatePrintPreview();
+            ChangeRowIndex(RowIndex);
         }
 
         private void OnDataSheetUnloadedMessage(DataSheetUnloadedMessage message)

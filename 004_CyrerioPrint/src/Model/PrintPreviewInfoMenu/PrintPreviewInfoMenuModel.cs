@@ -13,7 +13,7 @@ namespace Cyrerio.Model
             get => _rowIndex;
             set
             {
-                if (value <= EndRangeIndex)
+                if (value >= 1 && value <= EndRangeIndex)
                 {
                     _rowIndex = value;
                 }

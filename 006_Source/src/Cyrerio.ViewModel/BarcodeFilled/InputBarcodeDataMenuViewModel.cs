@@ -156,7 +156,7 @@ namespace Cyrerio.ViewModel
                                                 .Append("데이터를 자르시겠습니까?").ToString();
                     viewModel.ShowDialog();
 
-                    return (viewModel.ReturnType != DialogReturnType.Cancel);
+                    return (viewModel.ReturnType == DialogReturnType.Cancel);
                 }
             }
 

@@ -11,9 +11,9 @@ namespace Cyrerio.ViewModel
         public ImportDataSheetDialogWindowViewModel(IMessenger messenger, DataSheetModel model) : base(messenger)
         {
             Model = model;
-            ExcelView = IoCProvider.Construct<ExcelViewModel>(this, model);
+            ExcelView = new ExcelViewModel(messenger, model);
             ExcelView.Close += OnExcelViewClose;
-            ExcelDataProcessorView = IoCProvider.Construct<ExcelDataProcessorViewModel>(this, model);
+            ExcelDataProcessorView = new ExcelDataProcessorViewModel(messenger, model);
         }
 
         public override string Title => "Import Data";

@@ -260,7 +260,7 @@ namespace Cyrerio.ViewModel
 
             foreach (var file in fileInfos)
             {
-                if (!elements.Any(element => element.Info.FullName.IsEqualsPath(file.FullName)))
+                if (!elements.Any(element => element.Info.FullName.IsEqualsPath(file.FullName)) && MemoManager.Instance.IsCanRead(file))
                 {
                     Elements.Add(CreateFileElement(file.FullName, CurrentCategory));
                 }
