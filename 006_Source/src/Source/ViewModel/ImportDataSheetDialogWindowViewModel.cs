@@ -10,15 +10,12 @@ namespace Cyrerio.ViewModel
     {
         public ImportDataSheetDialogWindowViewModel(IMessenger messenger, DataSheetModel model) : base(messenger)
         {
-            Model = model;
-            ExcelView = new ExcelViewModel(messenger, model);
+            ExcelView = IoCProvider.Construct<ExcelViewModel>(this, model);
             ExcelView.Close += OnExcelViewClose;
-            ExcelDataProcessorView = new ExcelDataProcessorViewModel(messenger, model);
+            ExcelDataProcessorView = IoCProvider.Construct<ExcelDataProcessorViewModel>(this, model);
         }
 
         public override string Title => "Import Data";
-
-        public DataSheetModel Model { get; }
 
         public ExcelViewModel ExcelView { get; }
 
