@@ -6,6 +6,7 @@ using Cyrerio.Common;
 using Cyrerio.Common.Properties;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
+using Cyrerio.ViewModel.Message;
 using Xunit;
 
 namespace Cyrerio.Tests
@@ -44,6 +45,14 @@ namespace Cyrerio.Tests
             Assert.Equal(new[] { "inner" }, Titles);
             List.Elements.OfType<BackElementViewModel>().Single().OnKeyDownCommand.Execute(new Ev { Key = ConsoleKey.Enter });
             Assert.Equal(new[] { "square", "wide" }, Titles);
+
+            // NameTag goes by the file name, for a memo loaded again while that filter is on too (saved, the list refreshed)
+            SaveMemo(MemoPath("NameTag Kim"));
+            Main.MessengerInstance.Send(new RefreshMemoListMessage());
+            List.PaperSizeFilterButtons.Single(button => button.MenuType == FilterType.NameTag).OnSetFilterCommand.Execute(null);
+            File.SetLastWriteTime(MemoPath("NameTag Kim"), DateTime.Now.AddMinutes(1));
+            Main.MessengerInstance.Send(new RefreshMemoListMessage());
+            Assert.Equal(new[] { "NameTag Kim" }, Files.Where(file => file.IsVisible).Select(file => file.Title));
         }
 
         [Fact]

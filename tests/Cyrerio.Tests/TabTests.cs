@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Cyrerio.Common.Properties;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
 using Cyrerio.ViewModel.Common;
@@ -41,17 +42,27 @@ namespace Cyrerio.Tests
         [Fact]
         public void SaveAsWritesTheMemoUnderTheNewNameAndRenamesTheTab()
         {
+            SaveMemo(MemoPath("c"));
             Open("a");
             AddLayer(LayerType.Text);
             TestHost.OnShowDialog = window =>
             {
-                var saveAs = (SaveAsWindowViewModel)window;
-                Assert.Equal("a", saveAs.Content);
-                saveAs.Content = " b ";
-                saveAs.OnConfirmCommand.Execute(null);
+                if (window is SaveAsWindowViewModel saveAs)
+                {
+                    Assert.Equal("a", saveAs.Content);
+                    // another memo's name and an invalid one are refused, as renaming in Home refuses them, and the window stays
+                    foreach (var name in new[] { "c", "x/y", " b " })
+                    {
+                        saveAs.Content = name;
+                        saveAs.OnConfirmCommand.Execute(null);
+                    }
+                }
             };
             Editor.OnKeyDownCommand.Execute(new Ev { IsPressCtrl = true, IsPressShift = true, Key = ConsoleKey.S });
 
+            Assert.Equal(new[] { Languages.Msg_ExistSameMemoName, "메모명에 다음 문자는 사용할 수 없습니다" },
+                TestHost.Shown.OfType<MessageWindowViewModel>().Select(message => message.Message.Split('\r', '\n')[0]));
+            Assert.Equal("c.nlb", ((TextLayerModel)MemoManager.Instance.GetMemoReader(new FileInfo(MemoPath("c"))).Model.Layers.Single()).Text);
             Assert.True(File.Exists(MemoPath("b")));
             Assert.False(File.Exists(MemoPath("a")));
             Assert.Equal("b", Tabs.Single().Title);
@@ -60,14 +71,29 @@ namespace Cyrerio.Tests
         [Fact]
         public void ClosingAnUnsavedTabFromTheMenuSavesItWhenAsked()
         {
+            var close = Top.HamburgerMenu.CanvasMenus.Single(item => item.MenuType == HamburgerMenuType.Close).OnMenuClickedCommand;
             Open("a");
             AddLayer(LayerType.Text);
             TestHost.OnShowDialog = window => ((AskToSaveWindowViewModel)window).OnSaveCommand.Execute(null);
-            Top.HamburgerMenu.CanvasMenus.Single(item => item.MenuType == HamburgerMenuType.Close).OnMenuClickedCommand.Execute(null);
+            close.Execute(null);
 
             Assert.Empty(Tabs);
             Assert.True(File.Exists(MemoPath("a")));
             Assert.True(Home.IsSelected);
+
+            // a closed tab, and one refused as already open, answer the menu no more
+            Open("a");
+            AddLayer(LayerType.Text);
+            TestHost.OnShowDialog = window => ((AskToSaveWindowViewModel)window).OnNotSaveCommand.Execute(null);
+            Tabs.Single().OnTabCloseCommand.Execute(new Ev());
+            Open("b");
+            Open("a");
+            Open("a");
+            close.Execute(null);
+
+            Assert.Equal(2, TestHost.Shown.OfType<AskToSaveWindowViewModel>().Count());
+            Assert.Equal("b", Tabs.Single().Title);
+            Assert.True(Editor.IsSelected);
         }
 
         [Fact]
@@ -80,6 +106,11 @@ namespace Cyrerio.Tests
 
             Assert.Equal(5, Tabs.Length);
             Assert.Equal("동시에 5개까지 작업하실 수 있습니다", LastMessage.Message);
+
+            // a memo already open goes to its tab
+            Open("1");
+            Assert.True(Tabs[0].IsSelected);
+            Assert.Single(TestHost.Shown.OfType<MessageWindowViewModel>());
         }
     }
 }

@@ -1,6 +1,8 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using Cyrerio.UiModule.Helper;
 using Cyrerio.ViewModel;
 
@@ -15,6 +17,16 @@ namespace Cyrerio.Label.Views
         {
             InitializeComponent();
             DataContextChanged += OnDataContextChanged;
+            IsVisibleChanged += OnIsVisibleChanged;
+        }
+
+        // 에디터가 보이면 포커스를 받아 단축키(Ctrl+S, Ctrl+Z, Ctrl+Y)가 바로 에디터로 간다 (포커스를 가졌던 홈 요소는 숨겨진다)
+        private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (IsVisible)
+            {
+                Dispatcher.BeginInvoke(new Action(() => Keyboard.Focus(this)));
+            }
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)

@@ -152,6 +152,15 @@ namespace Cyrerio.Label.Views
             }
         }
 
+        // 단축키(Ctrl+S 등)는 에디터가 받으므로, 그 전에 입력한 내용을 반영한다
+        private void OnEditorKeyDown(object sender, KeyEventArgs e)
+        {
+            if (IsLoaded && Keyboard.Modifiers.HasFlag(ModifierKeys.Control))
+            {
+                Commit();
+            }
+        }
+
         /// <summary>
         /// 선택 영역의 서식을 텍스트 메뉴에 알린다
         /// </summary>

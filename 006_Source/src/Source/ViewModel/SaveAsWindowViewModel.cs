@@ -29,7 +29,8 @@ namespace Cyrerio.ViewModel
 
         public RelayCommand OnConfirmCommand => new RelayCommand(() =>
         {
-            if (!string.IsNullOrWhiteSpace(Content))
+            // 홈에서 메모 이름을 바꿀 때와 같은 검사 (빈 이름, 사용할 수 없는 문자, 같은 폴더의 같은 이름)
+            if (FileElementViewModel.CheckValidMemoName(this, MemoInfo.Directory, Content?.Trim()))
             {
                 Confirm?.Invoke(this, new ConfirmEventArgs(Content.Trim()));
                 Close();

@@ -231,22 +231,22 @@ namespace Cyrerio.ViewModel
         protected override void OnRename(string newTitle)
         {
             string newMemoName = newTitle.Trim();
-            if (CheckValidMemoName(newMemoName))
+            if (CheckValidMemoName(this, Info.Directory, newMemoName))
             {
                 Title = newMemoName;
             }
         }
 
-        private bool CheckValidMemoName(string newMemoName)
+        internal static bool CheckValidMemoName(BaseViewModel owner, DirectoryInfo directory, string newMemoName)
         {
-            return !CheckEmpty(newMemoName) && !CheckContainsInvalidFileNameChars(newMemoName) && !CheckExistMemoName(newMemoName);
+            return !CheckEmpty(owner, newMemoName) && !CheckContainsInvalidFileNameChars(owner, newMemoName) && !CheckExistMemoName(owner, directory, newMemoName);
         }
 
-        private bool CheckEmpty(string newName)
+        private static bool CheckEmpty(BaseViewModel owner, string newName)
         {
             if (string.IsNullOrWhiteSpace(newName))
             {
-                using (var window = IoCProvider.Construct<MessageWindowViewModel>(this))
+                using (var window = IoCProvider.Construct<MessageWindowViewModel>(owner))
                 {
                     window.Title = Languages.Menu_Warning;
                     window.Message = "메모명은 비워둘 수 없습니다";
@@ -256,11 +256,11 @@ namespace Cyrerio.ViewModel
             }
             return false;
         }
-        private bool CheckContainsInvalidFileNameChars(string newMemoName)
+        private static bool CheckContainsInvalidFileNameChars(BaseViewModel owner, string newMemoName)
         {
             if (newMemoName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
             {
-                using (var window = IoCProvider.Construct<MessageWindowViewModel>(this))
+                using (var window = IoCProvider.Construct<MessageWindowViewModel>(owner))
                 {
                     window.Title = Languages.Menu_Warning;
                     window.Message = "메모명에 다음 문자는 사용할 수 없습니다" + Environment.NewLine + "\\ / : * ? \" < > |";
@@ -270,11 +270,11 @@ namespace Cyrerio.ViewModel
             }
             return false;
         }
-        private bool CheckExistMemoName(string newMemoName)
+        private static bool CheckExistMemoName(BaseViewModel owner, DirectoryInfo directory, string newMemoName)
         {
-            if (File.Exists(Path.Combine(Info.Directory.FullName, Singleton<MemoManager>.Instance.GetMemoName(newMemoName))))
+            if (File.Exists(Path.Combine(directory.FullName, Singleton<MemoManager>.Instance.GetMemoName(newMemoName))))
             {
-                using (var window = IoCProvider.Construct<MessageWindowViewModel>(this))
+                using (var window = IoCProvider.Construct<MessageWindowViewModel>(owner))
                 {
                     window.Title = Languages.Menu_Warning;
                     window.Message = Languages.Msg_ExistSameMemoName;

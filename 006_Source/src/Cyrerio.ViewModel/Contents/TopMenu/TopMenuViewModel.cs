@@ -237,10 +237,14 @@ namespace Cyrerio.ViewModel
         
         private void Add(EditorTabViewModel editorTab)
         {
-            if (!CheckTabCount() && !CheckExistTab(editorTab.Info))
+            if (!CheckExistTab(editorTab.Info) && !CheckTabCount())
             {
                 Tabs.Add(editorTab);
                 SelectTab(Tabs.IndexOf(editorTab));
+            }
+            else
+            {
+                MessengerInstance.Unregister(editorTab);
             }
         }
 
@@ -306,6 +310,7 @@ namespace Cyrerio.ViewModel
             {
                 editorTab.MenuSelected -= OnTabMenuSelected;
                 editorTab.TabClosing -= OnTabClosing;
+                MessengerInstance.Unregister(editorTab);
                 RemoveTab(editorTab);
             }
         }

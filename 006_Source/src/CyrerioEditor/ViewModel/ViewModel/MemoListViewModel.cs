@@ -344,7 +344,9 @@ namespace Cyrerio.ViewModel
             if (sender is FileElementViewModel fileElement)
             {
                 fileElement.IsVisible = (CurrentFilterType == FilterType.All)
-                        || (e.PaperType.ToString() == CurrentFilterType.ToString());
+                        || (CurrentFilterType == FilterType.NameTag
+                            ? fileElement.Info.Name.ToLower().Contains("NameTag".ToLower())
+                            : e.PaperType.ToString() == CurrentFilterType.ToString());
             }
         }
 
