@@ -11,11 +11,6 @@ namespace GalaSoft.MvvmLight.Threading
         // Call on the UI thread: remembers that thread's dispatcher.
         public static void Initialize()
         {
-            if (UIDispatcher != null && UIDispatcher.Thread.IsAlive)
-            {
-                return;
-            }
-
             UIDispatcher = Dispatcher.CurrentDispatcher;
         }
 
@@ -27,13 +22,6 @@ namespace GalaSoft.MvvmLight.Threading
         // Runs the action now when already on the UI thread, otherwise queues it there.
         public static void CheckBeginInvokeOnUI(Action action)
         {
-            if (action == null)
-            {
-                return;
-            }
-
-            CheckDispatcher();
-
             if (UIDispatcher.CheckAccess())
             {
                 action();
@@ -46,16 +34,7 @@ namespace GalaSoft.MvvmLight.Threading
 
         public static DispatcherOperation RunAsync(Action action)
         {
-            CheckDispatcher();
             return UIDispatcher.BeginInvoke(action);
-        }
-
-        private static void CheckDispatcher()
-        {
-            if (UIDispatcher == null)
-            {
-                throw new InvalidOperationException("DispatcherHelper is not initialized: call DispatcherHelper.Initialize() on the UI thread first.");
-            }
         }
     }
 }

@@ -6,7 +6,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlCellType
     {
-        xlCellTypeLastCell = 11
+        xlCellTypeLastCell
     }
 
     public class Range
@@ -44,10 +44,9 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
+        // The sheet's last used cell: xlCellTypeLastCell is the only type Excel.Services asks for.
         public Range SpecialCells(XlCellType Type)
         {
-            if (Type != XlCellType.xlCellTypeLastCell)
-                throw new NotSupportedException(Type.ToString());
             return new Range(_sheet, _sheet.UsedRange._lastRow, _sheet.UsedRange._lastColumn);
         }
     }

@@ -4,59 +4,23 @@ using System.Windows.Media.Animation;
 namespace System.Windows.Interactivity
 {
     // Animatable (a Freezable) so bindings on the behavior's dependency properties resolve against the owner's DataContext.
-    public abstract class Behavior : Animatable, IAttachedObject
+    public abstract class Behavior : Animatable
     {
-        private readonly Type _associatedType;
-
-        internal Behavior(Type associatedType)
-        {
-            _associatedType = associatedType;
-        }
-
         protected DependencyObject AssociatedObject { get; private set; }
 
-        DependencyObject IAttachedObject.AssociatedObject => AssociatedObject;
-
-        public void Attach(DependencyObject dependencyObject)
+        internal void Attach(DependencyObject dependencyObject)
         {
-            if (ReferenceEquals(dependencyObject, AssociatedObject))
-            {
-                return;
-            }
-
-            if (AssociatedObject != null)
-            {
-                throw new InvalidOperationException($"{GetType().Name} is already attached to another element.");
-            }
-
-            if (dependencyObject != null && !_associatedType.IsInstanceOfType(dependencyObject))
-            {
-                throw new InvalidOperationException($"{GetType().Name} can only be attached to a {_associatedType.Name}, not a {dependencyObject.GetType().Name}.");
-            }
-
             WritePreamble();
             AssociatedObject = dependencyObject;
             WritePostscript();
             OnAttached();
         }
 
-        public void Detach()
-        {
-            if (AssociatedObject == null)
-            {
-                return;
-            }
-
-            OnDetaching();
-            WritePreamble();
-            AssociatedObject = null;
-            WritePostscript();
-        }
-
         protected virtual void OnAttached()
         {
         }
 
+        // 005's behaviors override it; nothing calls it, as no behavior is ever detached (the collections only grow).
         protected virtual void OnDetaching()
         {
         }
@@ -67,11 +31,11 @@ namespace System.Windows.Interactivity
     public abstract class Behavior<T> : Behavior
         where T : DependencyObject
     {
-        protected Behavior()
-            : base(typeof(T))
-        {
-        }
-
         protected new T AssociatedObject => (T)base.AssociatedObject;
+    }
+
+    public sealed class BehaviorCollection : FreezableCollection<Behavior>
+    {
+        protected override Freezable CreateInstanceCore() => new BehaviorCollection();
     }
 }

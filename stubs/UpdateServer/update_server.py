@@ -1,6 +1,5 @@
 # Stand-in for the S3 update server (bucket "cyrerio") that UpdateManager reads through the AWS SDK.
-"""Serves ROOT/<bucket>/<key> over HTTP on 127.0.0.1, answering S3 GetObject/HeadObject requests
-(path style /<bucket>/<key>, or virtual-host style <bucket>.host/<key>).
+"""Serves ROOT/<bucket>/<key> over HTTP on 127.0.0.1, answering S3 GetObject requests (path style /<bucket>/<key>).
 
 Usage: python3 update_server.py ROOT [PORT]   (PORT defaults to $UPDATE_SERVER_PORT, then 0 = any free port)
 Prints "PORT <n>" on stdout once it listens. Point the program at it with AWS_ENDPOINT_URL_S3=http://127.0.0.1:<n>.
@@ -17,15 +16,6 @@ ROOT = os.path.abspath(sys.argv[1] if len(sys.argv) > 1 else ".")
 
 
 class Handler(BaseHTTPRequestHandler):
-    def _locate(self):
-        path = unquote(urlsplit(self.path).path).lstrip("/")
-        host = (self.headers.get("Host") or "").split(":")[0]
-        bucket_dir = host.split(".")[0] if "." in host else ""
-        if bucket_dir and not host.replace(".", "").isdigit() and os.path.isdir(os.path.join(ROOT, bucket_dir)):
-            path = bucket_dir + "/" + path          # virtual-host style
-        bucket, _, key = path.partition("/")
-        return bucket, key
-
     def _error(self, code, message, resource):
         body = ("<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<Error><Code>%s</Code><Message>%s</Message>"
                 "<Resource>%s</Resource><RequestId>stub</RequestId></Error>" % (code, message, escape(resource))).encode()
@@ -33,11 +23,10 @@ class Handler(BaseHTTPRequestHandler):
         self.send_header("Content-Type", "application/xml")
         self.send_header("Content-Length", str(len(body)))
         self.end_headers()
-        if self.command != "HEAD":
-            self.wfile.write(body)
+        self.wfile.write(body)
 
     def do_GET(self):
-        bucket, key = self._locate()
+        bucket, _, key = unquote(urlsplit(self.path).path).lstrip("/").partition("/")
         bucket_path = os.path.join(ROOT, bucket)
         file_path = os.path.normpath(os.path.join(bucket_path, key))
         if not bucket or not os.path.isdir(bucket_path):
@@ -52,10 +41,7 @@ class Handler(BaseHTTPRequestHandler):
         self.send_header("ETag", '"%s"' % hashlib.md5(data).hexdigest())
         self.send_header("Last-Modified", email.utils.formatdate(os.path.getmtime(file_path), usegmt=True))
         self.end_headers()
-        if self.command != "HEAD":
-            self.wfile.write(data)
-
-    do_HEAD = do_GET
+        self.wfile.write(data)
 
 
 if __name__ == "__main__":

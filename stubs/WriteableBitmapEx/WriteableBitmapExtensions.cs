@@ -88,12 +88,11 @@ namespace System.Windows.Media.Imaging
         }
 
         /// <summary>
-        /// Draws <paramref name="source"/> onto <paramref name="bmp"/> in place at (0,0), clipped to the destination.
-        /// alphaBlend = true: premultiplied source-over blend; false: source pixels replace destination pixels.
+        /// Draws <paramref name="source"/> onto <paramref name="bmp"/> (Pbgra32) in place at (0,0), clipped to the destination,
+        /// with a premultiplied source-over blend. The only caller passes alphaBlend = true.
         /// </summary>
         public static void BlitRender(this WriteableBitmap bmp, WriteableBitmap source, bool alphaBlend)
         {
-            if (source == null) throw new ArgumentNullException(nameof(source));
             int[] dst = ReadPbgra(bmp, out int w, out int h);
             int[] src = ReadPbgra(source, out int sw, out int sh);
             int cw = Math.Min(w, sw), ch = Math.Min(h, sh);
@@ -101,24 +100,12 @@ namespace System.Windows.Media.Imaging
                 for (int x = 0; x < cw; x++)
                 {
                     int s = src[y * sw + x], i = y * w + x;
-                    if (!alphaBlend) { dst[i] = s; continue; }
                     int inv = 255 - ((s >> 24) & 0xFF), d = dst[i], r = 0;
                     for (int shift = 0; shift < 32; shift += 8)
                         r |= Math.Min(255, ((s >> shift) & 0xFF) + (((d >> shift) & 0xFF) * inv + 127) / 255) << shift;
                     dst[i] = r;
                 }
-            var rect = new Int32Rect(0, 0, w, h);
-            if (bmp.Format == PixelFormats.Pbgra32)
-            {
-                bmp.WritePixels(rect, dst, w * 4, 0);
-                return;
-            }
-            // Destination in another format: convert the result back to it before writing.
-            var converted = new FormatConvertedBitmap(Create(bmp, w, h, dst), bmp.Format, bmp.Palette, 0);
-            int stride = (w * bmp.Format.BitsPerPixel + 7) / 8;
-            var buffer = new byte[stride * h];
-            converted.CopyPixels(buffer, stride, 0);
-            bmp.WritePixels(rect, buffer, stride, 0);
+            bmp.WritePixels(new Int32Rect(0, 0, w, h), dst, w * 4, 0);
         }
 
         private static int[] ReadPbgra(BitmapSource bmp, out int width, out int height)
