@@ -32,7 +32,7 @@ namespace Cyrerio.Label.Services
             try
             {
                 // 캔버스는 프린터 픽셀 단위: 프린터 DPI 의 실제 크기로 출력한다
-                double ratio = AppSettings.Instance.DIU / PrinterManager.Instance.PrinterDpi;
+                double ratio = AppSettings.Instance.Ratio;
                 Size size = new Size(_document.PixelWidth * ratio, _document.PixelHeight * ratio);
                 PrintTicket ticket = new PrintTicket { PageMediaSize = new PageMediaSize(size.Width, size.Height) };
 

@@ -18,7 +18,7 @@ using Cyrerio.Common.CommonEnum;
 
 namespace Cyrerio.ViewModel
 {
-    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel>, IDisposable, IDocument, IThumbnailContext where TCanvasModel : BaseCanvasModel
+    public abstract class BaseCanvasViewModel<TCanvasModel> : BaseViewModel, ICanvasViewModel<TCanvasModel>, IDocument where TCanvasModel : BaseCanvasModel
     {
         #region Properties
 

@@ -6,13 +6,10 @@ namespace Cyrerio.Common.CommonEnum
     public static class DragDropInfo
     {
         /// <summary>
-        /// 드래그 데이터 종류 (레이어 메뉴, 데이터 필드, 파일)
+        /// 드래그 데이터 종류 (DragDropData 가 이름만 쓴다)
         /// </summary>
         public enum Type
         {
-            Layer,
-            DataField,
-            File,
         }
     }
 }
