@@ -50,6 +50,17 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
+        public void AnImageLargerThanTheLabelIsScaledToFitIt()
+        {
+            Open("a");
+            TestHost.SelectedFile = ImageFile(5);
+            TestHost.ImageSize = (1152, 288);
+            AddLayer(LayerType.Image);
+            var image = Canvas.Layers.Single().LayerModel;
+            Assert.Equal((576.0, 144.0), (image.Width, image.Height));
+        }
+
+        [Fact]
         public void BarcodeAndQRCodeLayersStartAsCode128AndQR()
         {
             Open("a");

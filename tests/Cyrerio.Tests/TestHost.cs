@@ -26,6 +26,7 @@ namespace Cyrerio.Tests
         public static readonly List<int[]> Printed = new List<int[]>();
         public static Action<object> OnShowDialog;
         public static string SelectedFile;
+        public static (double Width, double Height) ImageSize;
 
         public static void Start()
         {
@@ -35,6 +36,7 @@ namespace Cyrerio.Tests
             Printed.Clear();
             OnShowDialog = null;
             SelectedFile = null;
+            ImageSize = (10, 20);
             foreach (var directory in new[] { AppSettings.Instance.ConfigDirectory, AppSettings.Instance.MemoDirectory, AppSettings.Instance.TemporaryDirectory })
             {
                 Directory.CreateDirectory(directory);
@@ -97,8 +99,8 @@ namespace Cyrerio.Tests
     internal class FileImageHelper : IImageHelper
     {
         public string[] DefaultExtensions => new[] { ".png" };
-        public double GetPixelWidth(string filePath) => 10;
-        public double GetPixelHeight(string filePath) => 20;
+        public double GetPixelWidth(string filePath) => TestHost.ImageSize.Width;
+        public double GetPixelHeight(string filePath) => TestHost.ImageSize.Height;
         public string GetBase64StringFromImage(string filePath) => Convert.ToBase64String(File.ReadAllBytes(filePath));
         public byte[] GetBytesFromImage(string filePath) => File.ReadAllBytes(filePath);
         public byte[] GetBytesFromImage(string filePath, double pixelWidth, double pixelHeight) => File.ReadAllBytes(filePath);

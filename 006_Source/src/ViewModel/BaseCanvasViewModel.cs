@@ -125,7 +125,7 @@ namespace Cyrerio.ViewModel
 
             if (width > PixelWidth || height > PixelHeight)
             {
-                double scale = Math.Max(PixelWidth / Math.Max(PixelWidth, width), PixelHeight / Math.Max(PixelHeight, height));
+                double scale = Math.Min(PixelWidth / Math.Max(PixelWidth, width), PixelHeight / Math.Max(PixelHeight, height));
                 width *= scale;
                 height *= scale;
             }
