@@ -164,6 +164,15 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
+        public void AnEntrysUnlockButtonUnlocksItsOwnLayer()
+        {
+            Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2", IsLocked = true });
+            Select(0);
+            LayerList.LayerListItems.Single(item => item.Title == "T2").OnUnlockCommand.Execute(null);
+            Assert.DoesNotContain(Canvas.Layers, layer => layer.LayerModel.IsLocked);
+        }
+
+        [Fact]
         public void DeletingTheSelectedLayerIsUndoable()
         {
             Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2" });

@@ -38,6 +38,7 @@ namespace Cyrerio.ViewModel
         {
             get => new RelayCommand(() =>
             {
+                OnClickedCommand.Execute(null);
                 MessengerInstance.Send(new ChangeIsLockedMessage(false));
             });
         }
