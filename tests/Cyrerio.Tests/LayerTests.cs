@@ -185,6 +185,22 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
+        public void ADeletedLayerComesBackAfterAGarbageCollection()
+        {
+            new Action(() => // a frame of its own: no stale stack slot keeps the model
+            {
+                Open("a", new TextLayerModel { Name = "T" });
+                Select(0);
+                Menu.OnRemoveLayerCommand.Execute(null);
+            })();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Undo();
+            Assert.Equal(new[] { "T" }, Names);
+        }
+
+        [Fact]
         public void TheLayerListMovesTheSelectedLayerWithinTheStack()
         {
             Open("a", new TextLayerModel { Name = "A" }, new TextLayerModel { Name = "B" });

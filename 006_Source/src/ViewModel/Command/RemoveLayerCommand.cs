@@ -9,7 +9,7 @@ namespace Cyrerio.ViewModel.Command
     public class RemoveLayerCommand : BaseLayerCommand
     {
         private readonly Func<BaseLayerModel, ILayerViewModel<BaseLayerModel>> _createLayer;
-        private readonly WeakReference<BaseLayerModel> _layerModel;
+        private readonly BaseLayerModel _layerModel;
         private readonly int _index = -1;
 
         public RemoveLayerCommand(
@@ -19,14 +19,14 @@ namespace Cyrerio.ViewModel.Command
             : base(layers)
         {
             _createLayer = createLayer;
-            _layerModel = new WeakReference<BaseLayerModel>(layerModel);
+            _layerModel = layerModel;
             _index = layers.Select((Layer, Index) => new { Layer, Index })
                 .First(item => item.Layer.LayerModel.GetHashCode() == layerModel.GetHashCode()).Index;
         }
 
         public override void Execute()
         {
-            if (_layerModel.TryGetTarget(out BaseLayerModel layerModel))
+            if (_layerModel is BaseLayerModel layerModel)
             {
                 var layer = Layers.FirstOrDefault(t => t.LayerModel.GetHashCode() == layerModel.GetHashCode());
                 layer.Dispose();
@@ -36,7 +36,7 @@ namespace Cyrerio.ViewModel.Command
 
         public override void UnExecute()
         {
-            if (_layerModel.TryGetTarget(out BaseLayerModel layerModel))
+            if (_layerModel is BaseLayerModel layerModel)
             {
                 Layers.Insert(_index, _createLayer(layerModel));
             }
