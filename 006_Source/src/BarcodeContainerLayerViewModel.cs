@@ -33,6 +33,8 @@ namespace Cyrerio.ViewModel
             {
                 this.LayerModel.Dimension = value;
                 this.RaisePropertyChanged(nameof(this.Dimension));
+                this.RaisePropertyChanged(nameof(this.RegexCharacters));
+                this.RaisePropertyChanged(nameof(this.AvailableCharacters));
             }
         }
 
@@ -44,6 +46,8 @@ namespace Cyrerio.ViewModel
                 this.LayerModel.BarcodeType = value;
                 this.RaisePropertyChanged(nameof(this.Type));
                 this.RaisePropertyChanged(nameof(this.MaxLength));
+                this.RaisePropertyChanged(nameof(this.RegexCharacters));
+                this.RaisePropertyChanged(nameof(this.AvailableCharacters));
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Cyrerio.Common.CommonEnum;
@@ -59,6 +60,20 @@ namespace Cyrerio.Tests
             });
 
             Assert.Equal(("안녕 QR", ECCLevel.M), (layer.Data, layer.GetQRCodeLayerModel().ECCLevel));
+        }
+
+        [Fact]
+        public void TheDataBoxTakesTheCharactersOfTheChosenType()
+        {
+            var shown = new Dictionary<string, object>();
+            Edit(LayerType.Barcode, dialog =>
+            {
+                var layer = dialog.InputBarcodeDataMenuView.BarcodeContainerLayer;
+                layer.PropertyChanged += (s, e) => shown[e.PropertyName] = layer.GetType().GetProperty(e.PropertyName).GetValue(layer);
+                Choose(dialog, BarcodeType.QR);
+            });
+
+            Assert.Equal(new object[] { "", "All Characters" }, new[] { shown["RegexCharacters"], shown["AvailableCharacters"] });
         }
 
         [Theory]
