@@ -10,7 +10,7 @@ namespace Cyrerio.ViewModel.Helper
     {
         public static bool ContainsNonASCIIChars(string input)
         {
-            string pattern = @"([a-zA-Z0-9])|([\s\p{P}])";
+            string pattern = @"[\x00-\x7F]";
             string replacement = string.Empty;
             string result = Regex.Replace(input, pattern, replacement, RegexOptions.ECMAScript);
             return !string.IsNullOrWhiteSpace(result);
