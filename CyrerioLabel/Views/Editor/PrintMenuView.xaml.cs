@@ -23,7 +23,8 @@ namespace Cyrerio.Label.Views
             {
                 var text = PrintRangeBox.Text;
                 var hasError = printMenu.IsImportedExcel && (!Regex.IsMatch(text, RangePattern)
-                    || Regex.Matches(text, @"\d+").Cast<Match>().Select(match => int.Parse(match.Value)).Any(row => row < printMenu.MinRange || row > printMenu.MaxRange));
+                    || Regex.Matches(text, @"\d+").Cast<Match>().Select(match => int.Parse(match.Value)).Any(row => row < printMenu.MinRange || row > printMenu.MaxRange)
+                    || Regex.Matches(text, @"(\d+)\s*-\s*(\d+)").Cast<Match>().Any(range => int.Parse(range.Groups[1].Value) > int.Parse(range.Groups[2].Value)));
 
                 printMenu.OnPrintRangeHasErrorChangedCommand.Execute(hasError);
             }
