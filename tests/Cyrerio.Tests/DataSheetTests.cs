@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
@@ -36,6 +37,19 @@ namespace Cyrerio.Tests
 
             Assert.Equal(new[] { "Name" }, DataSheet.DataFields.Select(field => field.Title));
             Assert.Equal("1-2", Editor.PrintMenuView.PrintRange);
+        }
+
+        [Fact]
+        public void AClosedWizardNoLongerFollowsTheSheet()
+        {
+            OpenPeople();
+            DataSheet.OnShowCommand.Execute(null);
+            var raised = new List<string>();
+            TestHost.Shown.OfType<ImportDataSheetDialogWindowViewModel>().Single().ExcelDataProcessorView.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
+
+            TestHost.OnShowDialog = window => ((ImportDataSheetDialogWindowViewModel)window).ExcelView.OnRadioButtonCheckedCommand.Execute(2);
+            DataSheet.OnShowCommand.Execute(null);
+            Assert.Empty(raised);
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Cyrerio.ViewModel
             ExcelDataProcessorView = IoCProvider.Construct<ExcelDataProcessorViewModel>(this, model);
         }
 
-        public override string Title => "Import Data";
+        public override string Title => "데이터 가져오기";
 
         public ExcelViewModel ExcelView { get; }
 
@@ -47,9 +47,9 @@ namespace Cyrerio.ViewModel
         {
             ExcelView.Close -= OnExcelViewClose;
             MessengerInstance.Unregister(ExcelView);
-            ExcelView.Cleanup();
+            ExcelView.Dispose();
             MessengerInstance.Unregister(ExcelDataProcessorView);
-            ExcelDataProcessorView.Cleanup();
+            ExcelDataProcessorView.Dispose();
             base.Dispose(disposing);
         }
     }
