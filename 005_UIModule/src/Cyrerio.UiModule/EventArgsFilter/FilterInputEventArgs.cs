@@ -77,7 +77,7 @@ namespace Cyrerio.UiModule.EventArgsFilter
     /// </summary>
     public class FilterDragEventArgs : FilterRoutedEventArgs, IFilterDragEventArgs
     {
-        private static readonly string[] ImageExtensions = { ".png", ".jpg", ".jpeg", ".bmp", ".gif" };
+        private static string[] ImageExtensions => Cyrerio.Common.IoC.IoCProvider.GetSingleton<Cyrerio.Define.Helper.IImageHelper>().DefaultExtensions;
         private readonly IInputElement _relativeTo;
 
         public FilterDragEventArgs(DragEventArgs eventArgs, IInputElement relativeTo) : base(eventArgs)
