@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Cyrerio.Common.CommonEnum;
@@ -61,6 +62,20 @@ namespace Cyrerio.Tests
             Assert.Equal(("안녕 QR", ECCLevel.M), (layer.Data, layer.GetQRCodeLayerModel().ECCLevel));
         }
 
+        [Fact]
+        public void TheDataBoxTakesTheCharactersOfTheChosenType()
+        {
+            var shown = new Dictionary<string, object>();
+            Edit(LayerType.Barcode, dialog =>
+            {
+                var layer = dialog.InputBarcodeDataMenuView.BarcodeContainerLayer;
+                layer.PropertyChanged += (s, e) => shown[e.PropertyName] = layer.GetType().GetProperty(e.PropertyName).GetValue(layer);
+                Choose(dialog, BarcodeType.QR);
+            });
+
+            Assert.Equal(new object[] { "", "All Characters" }, new[] { shown["RegexCharacters"], shown["AvailableCharacters"] });
+        }
+
         [Theory]
         [InlineData(false, BarcodeType.QR, 30)]
         [InlineData(true, BarcodeType.CODE39, 25)]
@@ -80,6 +95,7 @@ namespace Cyrerio.Tests
 
         [Theory]
         [InlineData("가나", "허용하지 않는 문자가 포함되어 있습니다", BarcodeType.CODE39, "")]
+        [InlineData("B+$=", "잘못된 데이터 형식입니다. Code 128 로 변경하시겠습니까?", BarcodeType.CODE128, "B+$=")]
         [InlineData("A#B", "잘못된 데이터 형식입니다. Code 128 로 변경하시겠습니까?", BarcodeType.CODE128, "A#B")]
         [InlineData("ABCDEFGHIJKLMNOPQRSTUVWXYZ", "CODE39 의 데이터 길이는 25자가 최대입니다", BarcodeType.CODE39, "ABCDEFGHIJKLMNOPQRSTUVWXYZ")]
         public void ADroppedFieldIsCheckedAgainstTheBarcodeType(string value, string warning, BarcodeType type, string data)

@@ -50,6 +50,17 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
+        public void AnImageLargerThanTheLabelIsScaledToFitIt()
+        {
+            Open("a");
+            TestHost.SelectedFile = ImageFile(5);
+            TestHost.ImageSize = (1152, 288);
+            AddLayer(LayerType.Image);
+            var image = Canvas.Layers.Single().LayerModel;
+            Assert.Equal((576.0, 144.0), (image.Width, image.Height));
+        }
+
+        [Fact]
         public void BarcodeAndQRCodeLayersStartAsCode128AndQR()
         {
             Open("a");
@@ -153,6 +164,15 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
+        public void AnEntrysUnlockButtonUnlocksItsOwnLayer()
+        {
+            Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2", IsLocked = true });
+            Select(0);
+            LayerList.LayerListItems.Single(item => item.Title == "T2").OnUnlockCommand.Execute(null);
+            Assert.DoesNotContain(Canvas.Layers, layer => layer.LayerModel.IsLocked);
+        }
+
+        [Fact]
         public void DeletingTheSelectedLayerIsUndoable()
         {
             Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2" });
@@ -162,6 +182,22 @@ namespace Cyrerio.Tests
 
             Undo();
             Assert.Equal(new[] { "T1", "T2" }, Names);
+        }
+
+        [Fact]
+        public void ADeletedLayerComesBackAfterAGarbageCollection()
+        {
+            new Action(() => // a frame of its own: no stale stack slot keeps the model
+            {
+                Open("a", new TextLayerModel { Name = "T" });
+                Select(0);
+                Menu.OnRemoveLayerCommand.Execute(null);
+            })();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+
+            Undo();
+            Assert.Equal(new[] { "T" }, Names);
         }
 
         [Fact]
