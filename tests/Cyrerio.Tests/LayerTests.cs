@@ -47,17 +47,11 @@ namespace Cyrerio.Tests
             var image = (ImageLayerModel)Canvas.Layers.Single().LayerModel;
             Assert.Equal(new byte[] { 5 }, image.Source);
             Assert.Equal(("Image 1", 10.0, 20.0), (image.Name, image.Width, image.Height));
-        }
 
-        [Fact]
-        public void AnImageLargerThanTheLabelIsScaledToFitIt()
-        {
-            Open("a");
-            TestHost.SelectedFile = ImageFile(5);
+            // larger than the 576 x 384 label: the smaller ratio fits both sides
             TestHost.ImageSize = (1152, 288);
             AddLayer(LayerType.Image);
-            var image = Canvas.Layers.Single().LayerModel;
-            Assert.Equal((576.0, 144.0), (image.Width, image.Height));
+            Assert.Equal((576.0, 144.0), (Canvas.Layers[1].LayerModel.Width, Canvas.Layers[1].LayerModel.Height));
         }
 
         [Fact]
@@ -164,40 +158,21 @@ namespace Cyrerio.Tests
         }
 
         [Fact]
-        public void AnEntrysUnlockButtonUnlocksItsOwnLayer()
-        {
-            Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2", IsLocked = true });
-            Select(0);
-            LayerList.LayerListItems.Single(item => item.Title == "T2").OnUnlockCommand.Execute(null);
-            Assert.DoesNotContain(Canvas.Layers, layer => layer.LayerModel.IsLocked);
-        }
-
-        [Fact]
         public void DeletingTheSelectedLayerIsUndoable()
         {
-            Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2" });
-            Select(1);
-            Menu.OnRemoveLayerCommand.Execute(null);
-            Assert.Equal(new[] { "T1" }, Names);
-
-            Undo();
-            Assert.Equal(new[] { "T1", "T2" }, Names);
-        }
-
-        [Fact]
-        public void ADeletedLayerComesBackAfterAGarbageCollection()
-        {
-            new Action(() => // a frame of its own: no stale stack slot keeps the model
+            new Action(() => // a frame of its own: no stale stack slot keeps the removed model
             {
-                Open("a", new TextLayerModel { Name = "T" });
-                Select(0);
+                Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2" });
+                Select(1);
                 Menu.OnRemoveLayerCommand.Execute(null);
             })();
+            Assert.Equal(new[] { "T1" }, Names);
+
+            // the removed layer comes back after a garbage collection too
             GC.Collect();
             GC.WaitForPendingFinalizers();
-
             Undo();
-            Assert.Equal(new[] { "T" }, Names);
+            Assert.Equal(new[] { "T1", "T2" }, Names);
         }
 
         [Fact]

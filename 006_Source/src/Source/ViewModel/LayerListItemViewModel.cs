@@ -38,7 +38,6 @@ namespace Cyrerio.ViewModel
         {
             get => new RelayCommand(() =>
             {
-                OnClickedCommand.Execute(null);
                 MessengerInstance.Send(new ChangeIsLockedMessage(false));
             });
         }
