@@ -1,3 +1,4 @@
+using System.Linq;
 using Cyrerio.Model;
 using Xunit;
 
@@ -17,6 +18,15 @@ namespace Cyrerio.Tests
             Assert.Equal(pixelWidth, model.PixelWidth);
             Assert.Equal(pixelHeight, model.PixelHeight);
             Assert.Equal(info, model.GetPaperInfo());
+        }
+
+        [Fact]
+        public void IndexOfGivesTheFirstMatchOrMinusOne()
+        {
+            var names = new[] { "a", "b", "b" };
+
+            Assert.Equal(1, names.IndexOf(name => name == "b"));
+            Assert.Equal(-1, names.IndexOf(name => name == "c"));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Cyrerio.Common.IoC;
 using Cyrerio.Common.Properties;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
@@ -111,6 +112,19 @@ namespace Cyrerio.Tests
             Open("1");
             Assert.True(Tabs[0].IsSelected);
             Assert.Single(TestHost.Shown.OfType<MessageWindowViewModel>());
+        }
+
+        [Fact]
+        public void ViewModelsAreBuiltFromTheirParentInTheConstructorsOrder()
+        {
+            Open("a");
+            var tab = Tabs.Single();
+
+            // the tab declares its file before the messenger; the window takes the messenger first
+            Assert.Equal(tab.Info, IoCProvider.Construct<SaveAsWindowViewModel>(tab).MemoInfo);
+            Assert.Equal(tab.Info, IoCProvider.Construct<SaveAsWindowViewModel>(tab, tab.Info).MemoInfo);
+            // equal arguments are each handed on
+            Assert.NotNull(IoCProvider.Construct<EditorTabViewModel>(Top, null, null));
         }
     }
 }

@@ -20,6 +20,7 @@ namespace Cyrerio.Common.IoC
                 var parameterTypes = constructor.GetParameters().Select(parameterInfo => parameterInfo.ParameterType);
                 var parameters = parentProperties
                     .Where(propertyInfo => parameterTypes.Contains(propertyInfo.PropertyType))
+                    .OrderBy(propertyInfo => parameterTypes.ToList().IndexOf(propertyInfo.PropertyType))
                     .Select(propertyInfo => propertyInfo.GetValue(parent));
 
                 if (constructor.GetParameters().Length == parameters.Count())
@@ -41,8 +42,10 @@ namespace Cyrerio.Common.IoC
                 var parameterTypes = constructor.GetParameters().Select(parameterInfo => parameterInfo.ParameterType);
                 var parameters = parentProperties
                     .Where(propertyInfo => parameterTypes.Contains(propertyInfo.PropertyType))
+                    .OrderBy(propertyInfo => parameterTypes.ToList().IndexOf(propertyInfo.PropertyType))
                     .Select(propertyInfo => propertyInfo.GetValue(parent))
-                    .Concat(args).Distinct();
+                    .Where(value => !args.Contains(value))
+                    .Concat(args);
 
                 if (constructor.GetParameters().Length == parameters.Count())
                 {

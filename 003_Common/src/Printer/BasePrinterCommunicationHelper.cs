@@ -121,7 +121,7 @@ namespace Cyrerio.Common
             }
             finally
             {
-                Task.Factory.StartNew(DLLfunc_USB_Close);
+                DLLfunc_USB_Close();
             }
 
             return responseData;
