@@ -6,11 +6,12 @@ namespace Cyrerio.ViewModel
     public abstract class BaseViewModel<TModel> : BaseViewModel, IDisposable where TModel : class
     {
         private System.WeakReference<TModel> _weakReference;
+        private TModel _createdModel;
 
         public BaseViewModel(IMessenger messenger)
             : base(messenger)
         {
-            this._weakReference = new System.WeakReference<TModel>(Activator.CreateInstance(typeof(TModel)) as TModel);
+            this._weakReference = new System.WeakReference<TModel>(this._createdModel = Activator.CreateInstance(typeof(TModel)) as TModel);
         }
 
         public BaseViewModel(IMessenger messenger, TModel model)

@@ -66,6 +66,7 @@ namespace Cyrerio.Label.Services
             catch (Exception e)
             {
                 LogManager.Instance.Error("Failed Print", e);
+                throw;
             }
         });
 

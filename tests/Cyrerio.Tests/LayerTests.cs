@@ -6,6 +6,7 @@ using Cyrerio.Common.CommonEnum;
 using Cyrerio.Common.Data;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
+using Cyrerio.ViewModel.Message;
 using Xunit;
 
 namespace Cyrerio.Tests
@@ -221,6 +222,15 @@ namespace Cyrerio.Tests
 
             Undo();
             Assert.Equal(new byte[] { 1 }, image.Source);
+
+            // a select, replace or crop for a layer no longer on the canvas changes nothing
+            int removed = image.LayerModel.GetHashCode();
+            Select(0);
+            Menu.OnRemoveLayerCommand.Execute(null);
+            Main.MessengerInstance.Send(new SelectLayerMessage(removed));
+            Main.MessengerInstance.Send(new ReplaceImageMessage(removed, null));
+            Main.MessengerInstance.Send(new CroppedMessage(removed, new Ev { CropArea = new Rect(0, 0, 1, 1) }));
+            Assert.Empty(Canvas.Layers);
         }
 
         [Fact]

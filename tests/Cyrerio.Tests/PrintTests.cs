@@ -1,5 +1,6 @@
 using System.Linq;
 using Cyrerio.Common.CommonEnum;
+using Cyrerio.Common.Properties;
 using Cyrerio.Model;
 using Cyrerio.ViewModel;
 using Xunit;
@@ -45,6 +46,21 @@ namespace Cyrerio.Tests
             Print.OnPrintCommand.Execute(null);
 
             Assert.Equal(new[] { -1, -1, -1 }, TestHost.Printed.Select(label => label[0]));
+
+            // a printer that fails is reported, not taken for a printed label
+            TestHost.PrinterFails = true;
+            Print.OnPrintCommand.Execute(null);
+            Assert.Equal((Languages.Menu_Error, "인쇄하지 못했습니다"), (LastMessage.Title, LastMessage.Message));
+        }
+
+        [Fact]
+        public void TheCopyToPrintKeepsItsLayersInItsModel()
+        {
+            var model = NewModel(new TextLayerModel { Name = "T" });
+            var copy = new CanvasViewModel(model);
+
+            copy.Layers.RemoveAt(0);
+            Assert.Empty(model.Layers);
         }
 
         [Fact]

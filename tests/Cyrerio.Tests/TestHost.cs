@@ -26,6 +26,7 @@ namespace Cyrerio.Tests
         public static readonly List<int[]> Printed = new List<int[]>();
         public static Action<object> OnShowDialog;
         public static string SelectedFile;
+        public static bool PrinterFails;
         public static (double Width, double Height) ImageSize;
 
         public static void Start()
@@ -36,6 +37,7 @@ namespace Cyrerio.Tests
             Printed.Clear();
             OnShowDialog = null;
             SelectedFile = null;
+            PrinterFails = false;
             ImageSize = (10, 20);
             foreach (var directory in new[] { AppSettings.Instance.ConfigDirectory, AppSettings.Instance.MemoDirectory, AppSettings.Instance.TemporaryDirectory })
             {
@@ -133,6 +135,7 @@ namespace Cyrerio.Tests
         public int[] RowIndexToPrints { set => _rows = value; }
         public void Print()
         {
+            if (TestHost.PrinterFails) throw new InvalidOperationException("The printer is offline");
             foreach (var row in _rows)
             {
                 _document.ChangeRowIndex(row);

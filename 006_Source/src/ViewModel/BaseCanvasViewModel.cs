@@ -60,6 +60,7 @@ namespace Cyrerio.ViewModel
             : base(messenger)
         {
             Model = model;
+            Layers.CollectionChanged += OnLayersChanged;
             UpdateCanvas(model);
         }
 
@@ -255,7 +256,7 @@ namespace Cyrerio.ViewModel
             return layerName;
         }
 
-        protected BaseLayerModel FindLayer(int hashCode) => Layers.FirstOrDefault(layer => layer.LayerModel.GetHashCode() == hashCode).LayerModel;
+        protected BaseLayerModel FindLayer(int hashCode) => Layers.FirstOrDefault(layer => layer.LayerModel.GetHashCode() == hashCode)?.LayerModel;
 
         protected int IndexOf(BaseLayerModel layerModel)
         {
@@ -328,7 +329,7 @@ namespace Cyrerio.ViewModel
             }
         }
 
-        protected void Select(BaseLayerModel layerModel) => Select(layerModel.GetHashCode());
+        protected void Select(BaseLayerModel layerModel) => Select(layerModel?.GetHashCode() ?? 0);
 
         public virtual void UnselectAll()
         {
@@ -489,10 +490,10 @@ namespace Cyrerio.ViewModel
         {
             string filePath = ImportImageLayer();
 
-            if(File.Exists(filePath))
+            if(File.Exists(filePath) && FindLayer(message.LayerHashCode) is ImageLayerModel targetLayer)
             {
                 ImageLayerModel newLayer = CreateImageLayerModel(filePath);
-                ReplaceImageCommand command = new ReplaceImageCommand(Layers, FindLayer(message.LayerHashCode) as ImageLayerModel, newLayer);
+                ReplaceImageCommand command = new ReplaceImageCommand(Layers, targetLayer, newLayer);
 
                 command.Execute();
                 RequestAddHistory(command);
@@ -514,7 +515,19 @@ namespace Cyrerio.ViewModel
             {
                 printDocument.Copies = message.Copies;
                 printDocument.RowIndexToPrints = message.PrintableIndex.Length > 0 ? message.PrintableIndex : new int[] { -1 };
-                await printDocument.PrintAsync();
+                try
+                {
+                    await printDocument.PrintAsync();
+                }
+                catch (Exception)
+                {
+                    using (MessageWindowViewModel messageWindow = IoCProvider.Construct<MessageWindowViewModel>(this))
+                    {
+                        messageWindow.Title = Cyrerio.Common.Properties.Languages.Menu_Error;
+                        messageWindow.Message = "인쇄하지 못했습니다";
+                        messageWindow.ShowDialog();
+                    }
+                }
             }
         });
 

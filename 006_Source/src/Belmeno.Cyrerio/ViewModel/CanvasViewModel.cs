@@ -121,6 +121,11 @@ namespace Cyrerio.ViewModel
         protected override void OnCroppedMessage(CroppedMessage message)
         {
             var target = FindLayer(message.LayerHashCode) as ImageLayerModel;
+            if (target == null)
+            {
+                return;
+            }
+
             var command = new CropCommand(Layers, target, message);
 
             command.Execute();

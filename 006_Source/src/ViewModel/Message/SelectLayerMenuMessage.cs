@@ -4,8 +4,9 @@ namespace Cyrerio.ViewModel.Message
 {
     public class SelectLayerMenuMessage<TEnum> : BaseMessage where TEnum : Enum
     {
-        public SelectLayerMenuMessage()
+        public SelectLayerMenuMessage(TEnum layerType)
         {
+            LayerType = layerType;
         }
 
         public TEnum LayerType { get; }

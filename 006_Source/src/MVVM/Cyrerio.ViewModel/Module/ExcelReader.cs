@@ -433,7 +433,7 @@ namespace Cyrerio.ViewModel.Module
 
                         for (int i = 0; i < rawData.GetLength(1); i++)
                         {
-                            dataTable.Columns.Add(rawData[0, i]);
+                            dataTable.Columns.Add(dataTable.Columns.Contains(rawData[0, i]) ? null : rawData[0, i]);
                         }
 
                         for (int i = 0; i < rawData.GetLength(0); i++)
