@@ -94,7 +94,7 @@ namespace Cyrerio.UiModule.Helper
             T child = default(T);
             int numVisuals = VisualTreeHelper.GetChildrenCount(parent);
 
-            for (int i = 0; i < numVisuals; i++)
+            for (int i = 0; i < numVisuals && child == null; i++)
             {
                 Visual v = VisualTreeHelper.GetChild(parent, i) as Visual;
                 child = v as T;
