@@ -20,7 +20,7 @@ namespace System.Windows.Interactivity
         {
         }
 
-        // 005's behaviors override it; nothing calls it, as no behavior is ever detached (the collections only grow).
+        // Cyrerio.UiModule's behaviors override it; nothing calls it, as no behavior is ever detached (the collections only grow).
         protected virtual void OnDetaching()
         {
         }

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J32: the barcode settings dialog, and the checks on data given to a barcode.</summary>
+    /// <summary>The barcode settings dialog, and the checks on data given to a barcode.</summary>
     public class BarcodeTests : AppTest
     {
         private bool _yes;

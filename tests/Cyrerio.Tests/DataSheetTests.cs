@@ -7,7 +7,7 @@ using Xunit;
 namespace Cyrerio.Tests
 {
     /// <summary>
-    /// J35-J39: the data sheet. Reading a sheet from an Excel file (a new import, another sheet, a reload) goes through
+    /// The data sheet. Reading a sheet from an Excel file (a new import, another sheet, a reload) goes through
     /// Excel.Services, which ends in Marshal.ReleaseComObject and so cannot run here: the wizard is walked on data already read.
     /// </summary>
     public class DataSheetTests : AppTest

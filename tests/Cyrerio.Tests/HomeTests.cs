@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J6-J13: the Home lists and what their memos offer.</summary>
+    /// <summary>The Home lists and what their memos offer.</summary>
     public class HomeTests : AppTest
     {
         private MemoListViewModel List => Home.MemoListViews.OfType<MemoListViewModel>().Single();

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J18-J31 (J30 flip: EditorTests), J33 undo / redo, J34 zoom.</summary>
+    /// <summary>Layers (flipping: EditorTests), undo / redo and zoom.</summary>
     public class LayerTests : AppTest
     {
         private LayerMenuViewModel Menu => Editor.LayerMenuView;

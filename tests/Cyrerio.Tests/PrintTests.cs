@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J40-J42: print preview, printer and printing.</summary>
+    /// <summary>Print preview, printer and printing.</summary>
     public class PrintTests : AppTest
     {
         private PrintMenuViewModel Print => Editor.PrintMenuView;

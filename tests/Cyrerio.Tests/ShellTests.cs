@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J2 terms of use, J4 closing the program, J5 program info.</summary>
+    /// <summary>Terms of use, closing the program and program info.</summary>
     public class ShellTests : AppTest
     {
         [Fact]

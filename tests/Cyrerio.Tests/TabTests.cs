@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Cyrerio.Tests
 {
-    /// <summary>J14-J17: editor tabs, saving and closing.</summary>
+    /// <summary>Editor tabs, saving and closing.</summary>
     public class TabTests : AppTest
     {
         [Fact]

@@ -14,7 +14,7 @@ using Xunit;
 namespace Cyrerio.Tests
 {
     /// <summary>
-    /// J3: the update check of MainWindowViewModel.CheckUpdate, run through UpdateManager against the
+    /// The update check of MainWindowViewModel.CheckUpdate, run through UpdateManager against the
     /// stand-in update server (stubs/UpdateServer/update_server.py), which this test starts on a free loopback port.
     /// The AWS SDK is pointed at it by the AWS_ENDPOINT_URL_S3 environment variable alone.
     /// </summary>

@@ -14,7 +14,7 @@ using CropRect = Cyrerio.Common.Data.Rect;
 namespace Cyrerio.Label.Views
 {
     /// <summary>
-    /// 이미지 레이어: 반전(005 Image 첨부 속성)과 자르기 (화면에 있을 때만 커맨드를 보낸다)
+    /// 이미지 레이어: 반전(UiModule의 Image 첨부 속성)과 자르기 (화면에 있을 때만 커맨드를 보낸다)
     /// </summary>
     public partial class ImageLayerView : UserControl
     {
