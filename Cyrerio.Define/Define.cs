@@ -36,9 +36,9 @@ namespace Cyrerio.Define
     }
 
     /// <summary>
-    /// Dispather Service
+    /// Dispatcher Service
     /// </summary>
-    public interface IDispatherService
+    public interface IDispatcherService
     {
         /// <summary>
         /// Service Reset

@@ -30,15 +30,15 @@ namespace Cyrerio.Model
         {
             get
             {
-                var SizeInPaperType = this.SizeInPaperType;
+                var sizeInPaperType = this.SizeInPaperType;
 
                 // PaperWidth is smaller than PaperHeight
                 if (Orientation != Orientation.Landscape)
                 {
-                    return Math.Min(SizeInPaperType.First(), SizeInPaperType.Last());
+                    return Math.Min(sizeInPaperType.First(), sizeInPaperType.Last());
                 }
 
-                return Math.Max(SizeInPaperType.First(), SizeInPaperType.Last());
+                return Math.Max(sizeInPaperType.First(), sizeInPaperType.Last());
             }
         }
 
@@ -46,15 +46,15 @@ namespace Cyrerio.Model
         {
             get
             {
-                var SizeInPaperType = this.SizeInPaperType;
+                var sizeInPaperType = this.SizeInPaperType;
 
                 // PaperHeight is smaller than PaperWidth
                 if (Orientation != Orientation.Portrait)
                 {
-                    return Math.Min(SizeInPaperType.First(), SizeInPaperType.Last());
+                    return Math.Min(sizeInPaperType.First(), sizeInPaperType.Last());
                 }
 
-                return Math.Max(SizeInPaperType.First(), SizeInPaperType.Last());
+                return Math.Max(sizeInPaperType.First(), sizeInPaperType.Last());
             }
         }
 
@@ -77,10 +77,10 @@ namespace Cyrerio.Model
 
         public string GetInchInfo()
         {
-            var mm = Convert.ToInt32(Math.Round(UnitConverter.MmToInch(StandardSize)));
-            var iToDevideSize = Convert.ToInt32(StandardSize / mm);
+            var inches = Convert.ToInt32(Math.Round(UnitConverter.MmToInch(StandardSize)));
+            var mmPerInch = Convert.ToInt32(StandardSize / inches);
 
-            return $"{Math.Round(PaperWidth / iToDevideSize)}x{Math.Round(PaperHeight / iToDevideSize)}";
+            return $"{Math.Round(PaperWidth / mmPerInch)}x{Math.Round(PaperHeight / mmPerInch)}";
         }
 
         public string GetPaperInfo() => $"{GetInchInfo()} ({PaperWidth}mm x {PaperHeight}mm)";

@@ -8,13 +8,13 @@ namespace Cyrerio.Model
             Shift,
         }
 
-        public CommandKeyInfo(ModifierKeys isPressModifierKey, string key)
+        public CommandKeyInfo(ModifierKeys modifierKey, string key)
         {
-            IsPressModifierKey = isPressModifierKey; 
+            ModifierKey = modifierKey; 
             Key = key;
         }
 
-        public ModifierKeys IsPressModifierKey { get; }
+        public ModifierKeys ModifierKey { get; }
 
         public string Key { get; }
     }

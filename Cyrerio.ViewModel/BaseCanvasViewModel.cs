@@ -72,7 +72,7 @@ namespace Cyrerio.ViewModel
             SendMessage(new LayersChangedMessage(Layers.Select(layer => new LayerInfo(layer.LayerModel.GetHashCode(), layer.LayerModel.Name, layer.LayerModel.IsLocked)).ToArray()));
         }
 
-        public void UpdateCanvas(BaseCanvasModel model) => IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(() =>
+        public void UpdateCanvas(BaseCanvasModel model) => IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(() =>
         {
             Model = model as TCanvasModel;
             IsInitializeLayer = false;
@@ -186,7 +186,7 @@ namespace Cyrerio.ViewModel
         }
         #endregion
 
-        #region CreatethCorrespondLayerViewModel
+        #region CreateCorrespondingLayerViewModel
 
         private IReadOnlyDictionary<MethodInfo, ParameterInfo> _createLayerMethods = null;
         private IReadOnlyDictionary<MethodInfo, ParameterInfo> GetCreateLayerMethods()
@@ -465,10 +465,10 @@ namespace Cyrerio.ViewModel
         {
             Model.ExcelData = null;
 
-            foreach (ILinkedDataLayer layerModel in Layers.Where(layer => layer is ILinkedDataLayer).OfType<ILinkedDataLayer>().Where(layer => layer.IsLinkedData))
+            foreach (ILinkedDataLayer layer in Layers.Where(layer => layer is ILinkedDataLayer).OfType<ILinkedDataLayer>().Where(layer => layer.IsLinkedData))
             {
-                layerModel.ColumnIndex = -1;
-                layerModel.ChangeData(null);
+                layer.ColumnIndex = -1;
+                layer.ChangeData(null);
             }
 
             RequestUpdatePrintPreview();
@@ -509,7 +509,7 @@ namespace Cyrerio.ViewModel
         {
         }
 
-        private void OnPrintMessage(PrintMessage message) => IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(async () =>
+        private void OnPrintMessage(PrintMessage message) => IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(async () =>
         {
             using (IPrintDocument printDocument = IoCProvider.GetInstance<IPrintDocument>(Clone()))
             {
@@ -547,7 +547,7 @@ namespace Cyrerio.ViewModel
         {
             if (Token != Guid.Empty)
             {
-                IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(async () =>
+                IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(async () =>
                 {
                     using (IThumbnailHelper thumbnailHelper = IoCProvider.GetInstance<IThumbnailHelper>(this))
                     {

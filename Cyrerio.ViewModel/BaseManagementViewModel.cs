@@ -13,8 +13,8 @@ namespace Cyrerio.ViewModel
 
             if (messenger != null)
             {
-                messenger.Register<TabSelectedMessage>(this, TabSelectedMessage);
-                messenger.Register<TabClosedMessage>(this, message => this.TabClosedMessage(message.Id));
+                messenger.Register<TabSelectedMessage>(this, OnTabSelectedMessage);
+                messenger.Register<TabClosedMessage>(this, message => this.OnTabClosedMessage(message.Id));
             }
         }
 
@@ -28,7 +28,7 @@ namespace Cyrerio.ViewModel
             }
         }
 
-        protected abstract void TabSelectedMessage(TabSelectedMessage message);
-        protected abstract void TabClosedMessage(Guid id);
+        protected abstract void OnTabSelectedMessage(TabSelectedMessage message);
+        protected abstract void OnTabClosedMessage(Guid id);
     }
 }

@@ -20,7 +20,7 @@ namespace Cyrerio.ViewModel
         }
         public bool IsClosing { get; private set; }
         public virtual string Title { get; set; }
-        public bool IsOpend
+        public bool IsOpened
         {
             get => _windowService.IsOpened;
         }

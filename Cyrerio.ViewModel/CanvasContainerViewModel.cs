@@ -53,11 +53,11 @@ namespace Cyrerio.ViewModel
                     return;
                 }
 
-                var colorGroup = e.GetData(typeof(int));
+                var columnData = e.GetData(typeof(int));
 
-                if (colorGroup is int group)
+                if (columnData is int columnIndex)
                 {
-                    MessengerInstance.Send(new AddLayerMessage<int>(LayerType.Text, e.GetPositionX(), e.GetPositionY(), group));
+                    MessengerInstance.Send(new AddLayerMessage<int>(LayerType.Text, e.GetPositionX(), e.GetPositionY(), columnIndex));
 
                     return;
                 }
@@ -139,7 +139,7 @@ namespace Cyrerio.ViewModel
             }
         }
 
-        protected override void TabSelectedMessage(TabSelectedMessage message)
+        protected override void OnTabSelectedMessage(TabSelectedMessage message)
         {
             if (!this.Management.ContainsKey(message.Id))
             {
@@ -156,7 +156,7 @@ namespace Cyrerio.ViewModel
             this.CanvasView.ChangeToken(message.Id);
         }
 
-        protected override void TabClosedMessage(Guid id)
+        protected override void OnTabClosedMessage(Guid id)
         {
             if (this.Management.ContainsKey(id))
             {

@@ -161,7 +161,7 @@ namespace Cyrerio.ViewModel
             }
         }
 
-        protected override void TabSelectedMessage(TabSelectedMessage message)
+        protected override void OnTabSelectedMessage(TabSelectedMessage message)
         {
             if (!Management.ContainsKey(message.Id))
             {
@@ -173,7 +173,7 @@ namespace Cyrerio.ViewModel
             InitializeDataFields(Model);
         }
 
-        protected override void TabClosedMessage(Guid id)
+        protected override void OnTabClosedMessage(Guid id)
         {
             if (Management.ContainsKey(id))
             {

@@ -30,7 +30,7 @@ namespace Cyrerio.ViewModel
                 using (e)
                 {
                     ExecuteUndoRedo(e);
-                    ExcuteHamburgerMenu(e);
+                    ExecuteHamburgerMenu(e);
                 }
             });
         }
@@ -68,7 +68,7 @@ namespace Cyrerio.ViewModel
                 MessengerInstance.Send(new UndoRedoMessage(HistoryType.Undo));
             }
         }
-        private void ExcuteHamburgerMenu(IFilterKeyEventArgs e)
+        private void ExecuteHamburgerMenu(IFilterKeyEventArgs e)
         {
             if (e.IsPressCtrlShift && e.Key == ConsoleKey.S)
             {

@@ -49,7 +49,7 @@ namespace Cyrerio.ViewModel
             if (!string.IsNullOrWhiteSpace(filePath) &&
                 !string.IsNullOrWhiteSpace(sheetName))
             {
-                IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(async () =>
+                IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(async () =>
                 {
                     try
                     {
@@ -114,7 +114,7 @@ namespace Cyrerio.ViewModel
         }
         public void ReadExcelFileAsync(string filePath, string sheetName)
         {
-            IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(async () =>
+            IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(async () =>
             {
                 try
                 {
@@ -182,7 +182,7 @@ namespace Cyrerio.ViewModel
         private void InitializeSheets(string[] sheetNames, string selectedSheetName)
         {
             ClearSheets();
-            IoCProvider.GetSingleton<IDispatherService>().CheckInvokeOnUI(() =>
+            IoCProvider.GetSingleton<IDispatcherService>().CheckInvokeOnUI(() =>
             {
                 foreach (var sheetName in sheetNames)
                 {
@@ -195,7 +195,7 @@ namespace Cyrerio.ViewModel
         }
         private void ClearSheets()
         {
-            IoCProvider.GetSingleton<IDispatherService>().CheckInvokeOnUI(() =>
+            IoCProvider.GetSingleton<IDispatcherService>().CheckInvokeOnUI(() =>
             {
                 foreach (var sheet in Sheets)
                 {

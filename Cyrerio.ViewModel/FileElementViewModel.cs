@@ -342,7 +342,7 @@ namespace Cyrerio.ViewModel
             Info.Refresh();
             if (_lastWriteTime < Info.LastWriteTime)
             {
-                IoCProvider.GetSingleton<IDispatherService>().RunAsync<Task>(async() =>
+                IoCProvider.GetSingleton<IDispatcherService>().RunAsync<Task>(async() =>
                 {
                     IMemoReader reader = Singleton<MemoManager>.Instance.GetMemoReader(Info);
                     Loading?.Invoke(this, new FileLoadingEventArgs(reader.Model.PaperType));

@@ -17,7 +17,7 @@ namespace Cyrerio.ViewModel
         private bool _isMenuOpened;
 
         public bool _isHomeTabSelected = true;
-        private object _hambugerSideMenuView;
+        private object _hamburgerSideMenuView;
 
         public event EventHandler<EventArgs> Exit;
 
@@ -35,7 +35,7 @@ namespace Cyrerio.ViewModel
             openRecentMenu.ItemSelected += (object sender, EventArgs e)
                 => IsMenuOpened = false;
 
-            HambugerSideMenuView = openRecentMenu;
+            HamburgerSideMenuView = openRecentMenu;
         }
 
         /// <summary>
@@ -75,10 +75,10 @@ namespace Cyrerio.ViewModel
         /// </summary>
         public ObservableCollection<HamburgerMenuItemViewModel> BaseMenus { get; } = new ObservableCollection<HamburgerMenuItemViewModel>();
 
-        public object HambugerSideMenuView
+        public object HamburgerSideMenuView
         {
-            get => _hambugerSideMenuView;
-            set => Set(ref _hambugerSideMenuView, value);
+            get => _hamburgerSideMenuView;
+            set => Set(ref _hamburgerSideMenuView, value);
         }
 
         /// <summary>

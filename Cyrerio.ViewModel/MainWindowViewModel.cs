@@ -128,7 +128,7 @@ namespace Cyrerio.ViewModel
 
         private void CheckUpdate()
         {
-            IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(async () =>
+            IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(async () =>
             {
                 bool check = UpdateManager.Instance.CheckLastUpdateInterval();
                 if (check) check = await UpdateManager.Instance.CheckUpdateExistAsync();

@@ -373,7 +373,7 @@ namespace Cyrerio.ViewModel
         public override void OnHomeCategorySelected(HomeCategory homeCategory)
         {
             CurrentCategory = homeCategory;
-            IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(() =>
+            IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(() =>
             {
                 Reload(BasePath);
             });

@@ -126,7 +126,7 @@ namespace Cyrerio.ViewModel
             RaisePropertyChanged(nameof(IsCanRedo));
         }
 
-        protected override void TabSelectedMessage(TabSelectedMessage message)
+        protected override void OnTabSelectedMessage(TabSelectedMessage message)
         {
             if (!Management.ContainsKey(message.Id))
             {
@@ -139,7 +139,7 @@ namespace Cyrerio.ViewModel
             RaisePropertyChanged(nameof(IsCanRedo));
         }
 
-        protected override void TabClosedMessage(Guid id)
+        protected override void OnTabClosedMessage(Guid id)
         {
             if(Management.ContainsKey(id))
             {

@@ -55,12 +55,12 @@ namespace Cyrerio.ViewModel
         }
         #endregion
 
-        #region Inntialize Methods
+        #region Initialize Methods
         private void InitializeBaseMemoPreviews()
         {
             if (BaseMemoPreviews.Count == 0)
             {
-                IoCProvider.GetSingleton<IDispatherService>().CheckBeginInvokeOnUI(() =>
+                IoCProvider.GetSingleton<IDispatcherService>().CheckBeginInvokeOnUI(() =>
                 {
                     foreach (Model.PaperType paperType in Enum.GetValues(typeof(Model.PaperType)).Cast<Model.PaperType>())
                     {

@@ -226,7 +226,7 @@ namespace Cyrerio.ViewModel
 
         private void InitializePrinterList()
         {
-            IoCProvider.GetSingleton<IDispatherService>().RunAsync(() => {
+            IoCProvider.GetSingleton<IDispatcherService>().RunAsync(() => {
                 _printerInfos = PrinterManager.Instance.GetOnlinePrinterList();
                 PrinterList.Clear();
                 foreach (PrinterInfo printerInfo in _printerInfos)
@@ -267,7 +267,7 @@ namespace Cyrerio.ViewModel
 
         #region - [Override]
 
-        protected override void TabSelectedMessage(TabSelectedMessage message)
+        protected override void OnTabSelectedMessage(TabSelectedMessage message)
         {
             if (Management.ContainsKey(message.Id) == false)
             {
@@ -279,7 +279,7 @@ namespace Cyrerio.ViewModel
             OnPropertyUpdate();
         }
 
-        protected override void TabClosedMessage(Guid id)
+        protected override void OnTabClosedMessage(Guid id)
         {
             Management.Remove(id);
         }

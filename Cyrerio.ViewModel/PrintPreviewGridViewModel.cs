@@ -190,7 +190,7 @@ namespace Cyrerio.ViewModel
             RaisePropertyChanged(nameof(EndRangeIndex));
         }
 
-        protected override void TabSelectedMessage(TabSelectedMessage message)
+        protected override void OnTabSelectedMessage(TabSelectedMessage message)
         {
             if (!Management.ContainsKey(message.Id))
             {
@@ -205,7 +205,7 @@ namespace Cyrerio.ViewModel
             }
         }
 
-        protected override void TabClosedMessage(Guid id)
+        protected override void OnTabClosedMessage(Guid id)
         {
             if (Management.ContainsKey(id))
             {

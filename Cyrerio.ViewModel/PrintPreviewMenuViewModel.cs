@@ -57,7 +57,7 @@ namespace Cyrerio.ViewModel
 
         private void OnUpdatePrintPreviewMessage(UpdatePrintPreviewMessage message)
         {
-            IoCProvider.GetSingleton<IDispatherService>().RunAsync(() =>
+            IoCProvider.GetSingleton<IDispatcherService>().RunAsync(() =>
             {
                 var memoThumbnail = MemoThumbnails.First();
                 memoThumbnail.IsRotated = message.IsRotated;

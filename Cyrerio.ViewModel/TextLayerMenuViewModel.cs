@@ -24,7 +24,7 @@ namespace Cyrerio.ViewModel
         private bool _isUnderline;
         private double _lineSpacing;
         private double _letterSpacing;
-        private VerticalTextAilgnment _verticalTextAilgnment;
+        private VerticalTextAlignment _verticalTextAlignment;
         private HorizontalTextAlignment _horizontalTextAlignment;
 
         public TextLayerMenuViewModel(IMessenger messenger)
@@ -75,10 +75,10 @@ namespace Cyrerio.ViewModel
             set { Set(ref _letterSpacing, value); }
         }
 
-        public VerticalTextAilgnment VerticalTextAilgnment
+        public VerticalTextAlignment VerticalTextAlignment
         {
-            get { return _verticalTextAilgnment; }
-            set { Set(ref _verticalTextAilgnment, value); }
+            get { return _verticalTextAlignment; }
+            set { Set(ref _verticalTextAlignment, value); }
         }
 
         public HorizontalTextAlignment HorizontalTextAlignment
@@ -131,11 +131,11 @@ namespace Cyrerio.ViewModel
             }
         });
 
-        public RelayCommand<string> OnChangeVerticalTextAilgnmentCommand => new RelayCommand<string>((verticalTextAilgnment) =>
+        public RelayCommand<string> OnChangeVerticalTextAlignmentCommand => new RelayCommand<string>((verticalTextAlignment) =>
         {
-            if (Enum.TryParse(verticalTextAilgnment, out VerticalTextAilgnment value))
+            if (Enum.TryParse(verticalTextAlignment, out VerticalTextAlignment value))
             {
-                VerticalTextAilgnment = value;
+                VerticalTextAlignment = value;
 
                 OnSendChangeTextAlignmentMessage();
             }
@@ -143,7 +143,7 @@ namespace Cyrerio.ViewModel
 
         private void OnSendChangeTextAlignmentMessage()
         {
-            MessengerInstance.Send(new ChangeTextAlignmentMessage(VerticalTextAilgnment, HorizontalTextAlignment));
+            MessengerInstance.Send(new ChangeTextAlignmentMessage(VerticalTextAlignment, HorizontalTextAlignment));
         }
 
         private double[] GetFontSizes()
@@ -187,8 +187,8 @@ namespace Cyrerio.ViewModel
                 IsItalic = eventArgs.IsItalic;
                 IsUnderline = eventArgs.IsUnderline;
 
-                if (Enum.TryParse(eventArgs.VerticalTextAlignment, out VerticalTextAilgnment verticalTextAilgnment))
-                    VerticalTextAilgnment = verticalTextAilgnment;
+                if (Enum.TryParse(eventArgs.VerticalTextAlignment, out VerticalTextAlignment verticalTextAlignment))
+                    VerticalTextAlignment = verticalTextAlignment;
 
                 if (Enum.TryParse(eventArgs.HorizontalTextAlignment, out HorizontalTextAlignment horizontalTextAlignment))
                     HorizontalTextAlignment = horizontalTextAlignment;

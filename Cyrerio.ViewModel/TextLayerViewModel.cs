@@ -93,11 +93,11 @@ namespace Cyrerio.ViewModel
         #endregion
 
         #region Layout
-        private VerticalTextAilgnment _verticalTextAilgnment;
-        public VerticalTextAilgnment VerticalTextAilgnment
+        private VerticalTextAlignment _verticalTextAlignment;
+        public VerticalTextAlignment VerticalTextAlignment
         {
-            get => _verticalTextAilgnment;
-            set => SetProperty(ref _verticalTextAilgnment, value);
+            get => _verticalTextAlignment;
+            set => SetProperty(ref _verticalTextAlignment, value);
         }
 
         private HorizontalTextAlignment _horizontalTextAlignment;
@@ -194,7 +194,7 @@ namespace Cyrerio.ViewModel
         {
             if (IsSelected)
             {
-                VerticalTextAilgnment = message.VerticalTextAilgnment;
+                VerticalTextAlignment = message.VerticalTextAlignment;
                 HorizontalTextAlignment = message.HorizontalTextAlignment;
             }
         }

@@ -22,7 +22,7 @@ namespace Cyrerio.Label
             Directory.CreateDirectory(AppSettings.Instance.TemporaryDirectory);
 
             // UI 스레드에서 만들어야 DispatcherHelper 가 이 스레드를 기억한다
-            IoCProvider.RegisterSingleton<IDispatherService>(new DispatcherService());
+            IoCProvider.RegisterSingleton<IDispatcherService>(new DispatcherService());
             IoCProvider.RegisterSingleton<IImageHelper>(new ImageHelper());
             IoCProvider.RegisterSingleton<IFontHelper>(new FontHelper());
             IoCProvider.RegisterInstance<IWindowService>(typeof(WindowService));

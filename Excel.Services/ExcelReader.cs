@@ -15,7 +15,7 @@ namespace Excel.Services
 			_workbook = workbooks.Open(filePath, ReadOnly: true);
 		}
 
-		public IEnumerable<string> GetShettNames()
+		public IEnumerable<string> GetSheetNames()
 		{
 			return _workbook.Worksheets.Cast<Worksheet>().Select(x => x.Name);
 		}

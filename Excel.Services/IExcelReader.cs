@@ -5,7 +5,7 @@ namespace Excel.Services
 {
 	public interface IExcelReader : IDisposable
 	{
-		IEnumerable<string> GetShettNames();
+		IEnumerable<string> GetSheetNames();
 		string[,] GetContent(string sheetName);
 	}
 }

@@ -3,7 +3,7 @@ namespace Cyrerio.Common.CommonEnum
     /// <summary>
     /// 텍스트 세로 정렬
     /// </summary>
-    public enum VerticalTextAilgnment
+    public enum VerticalTextAlignment
     {
         Top,
         Center,

@@ -32,11 +32,11 @@ namespace Cyrerio.Common
         }
 
 
-        public BatteryStatus BatteryStatusStatus
+        public BatteryStatus BatteryStatus
         {
             get
             {
-                var data = RequestData(new byte[] { 0x10, 0x04, 0x03 }, nameof(BatteryStatusStatus));
+                var data = RequestData(new byte[] { 0x10, 0x04, 0x03 }, nameof(BatteryStatus));
 
                 if (data != null)
                 {

@@ -9,9 +9,9 @@ namespace Cyrerio.UiModule.Behavior
     {
         public static readonly DependencyProperty IsLeftButtonDownProperty = DependencyProperty.Register(nameof(IsLeftButtonDown), typeof(bool), typeof(SetFocusWhenPreviewMouseDownBehavior), new PropertyMetadata(false));
 
-        public static readonly DependencyProperty IsMiddleButtonProperty = DependencyProperty.Register(nameof(IsMiddleButtonDown), typeof(bool), typeof(SetFocusWhenPreviewMouseDownBehavior), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsMiddleButtonDownProperty = DependencyProperty.Register(nameof(IsMiddleButtonDown), typeof(bool), typeof(SetFocusWhenPreviewMouseDownBehavior), new PropertyMetadata(false));
 
-        public static readonly DependencyProperty IsRightButtonProperty = DependencyProperty.Register(nameof(IsRightButtonDown), typeof(bool), typeof(SetFocusWhenPreviewMouseDownBehavior), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsRightButtonDownProperty = DependencyProperty.Register(nameof(IsRightButtonDown), typeof(bool), typeof(SetFocusWhenPreviewMouseDownBehavior), new PropertyMetadata(false));
 
         public bool IsLeftButtonDown
         {
@@ -21,14 +21,14 @@ namespace Cyrerio.UiModule.Behavior
 
         public bool IsMiddleButtonDown
         {
-            get => Convert.ToBoolean(GetValue(IsMiddleButtonProperty));
-            set => SetCurrentValue(IsMiddleButtonProperty, value);
+            get => Convert.ToBoolean(GetValue(IsMiddleButtonDownProperty));
+            set => SetCurrentValue(IsMiddleButtonDownProperty, value);
         }
 
         public bool IsRightButtonDown
         {
-            get => Convert.ToBoolean(GetValue(IsRightButtonProperty));
-            set => SetCurrentValue(IsRightButtonProperty, value);
+            get => Convert.ToBoolean(GetValue(IsRightButtonDownProperty));
+            set => SetCurrentValue(IsRightButtonDownProperty, value);
         }
 
         protected override void OnAttached()

@@ -67,7 +67,7 @@ namespace Cyrerio.UiModule.Behavior
         {
             if (IsSetFocusInLoaded)
             {
-                // Invoke in Dispatcher to avoid the System.Invalid OperationException.
+                // Invoke in Dispatcher to avoid the System.InvalidOperationException.
                 AssociatedObject.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     Keyboard.Focus(AssociatedObject);

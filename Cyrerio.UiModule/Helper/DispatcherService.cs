@@ -7,9 +7,9 @@ using Cyrerio.Define;
 namespace Cyrerio.UiModule.Helper
 {
     /// <summary>
-    /// Dispather服務。
+    /// Dispatcher服務。
     /// </summary>
-    public class DispatcherService : IDispatherService
+    public class DispatcherService : IDispatcherService
     {
         public DispatcherService()
         {

@@ -17,18 +17,18 @@ namespace Cyrerio.UiModule.Helper
 
         public double GetPixelWidth(string filePath)
         {
-            return GetImageFromePath(filePath).PixelWidth;
+            return GetImageFromPath(filePath).PixelWidth;
         }
 
         public double GetPixelHeight(string filePath)
         {
-            return GetImageFromePath(filePath).PixelHeight;
+            return GetImageFromPath(filePath).PixelHeight;
         }
 
         public string GetBase64StringFromImage(string filePath)
         {
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
-            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromePath(filePath)));
+            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromPath(filePath)));
 
             using (MemoryStream memoryStream = new MemoryStream())
             {
@@ -40,7 +40,7 @@ namespace Cyrerio.UiModule.Helper
         public byte[] GetBytesFromImage(string filePath)
         {
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
-            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromePath(filePath)));
+            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromPath(filePath)));
 
             using (MemoryStream memoryStream = new MemoryStream())
             {
@@ -57,7 +57,7 @@ namespace Cyrerio.UiModule.Helper
         public byte[] GetBytesFromImage(string filePath, double pixelWidth, double pixelHeight)
         {
             PngBitmapEncoder pngBitmap = new PngBitmapEncoder();
-            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromePath(filePath).Resize(Convert.ToInt32(pixelWidth), Convert.ToInt32(pixelHeight), WriteableBitmapExtensions.Interpolation.NearestNeighbor)));
+            pngBitmap.Frames.Add(BitmapFrame.Create(GetImageFromPath(filePath).Resize(Convert.ToInt32(pixelWidth), Convert.ToInt32(pixelHeight), WriteableBitmapExtensions.Interpolation.NearestNeighbor)));
 
             using (MemoryStream memoryStream = new MemoryStream())
             {
@@ -107,9 +107,9 @@ namespace Cyrerio.UiModule.Helper
             {
                 using (SKManagedStream stream = new SKManagedStream(memoryStream))
                 {
-                    using (SKImage skBitmap = SKImage.FromEncodedData(stream))
+                    using (SKImage skImage = SKImage.FromEncodedData(stream))
                     {
-                        return skBitmap.ToWriteableBitmap().Gray();
+                        return skImage.ToWriteableBitmap().Gray();
                     }
                 }
             }
@@ -139,7 +139,7 @@ namespace Cyrerio.UiModule.Helper
         /// Image Path에서 ImageFormat으로 변환
         /// </summary>
         /// <param name="filePath"></param>
-        public static WriteableBitmap GetImageFromePath(string filePath)
+        public static WriteableBitmap GetImageFromPath(string filePath)
         {
             using (FileStream fileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {

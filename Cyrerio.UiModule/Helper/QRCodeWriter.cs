@@ -41,9 +41,9 @@ namespace Cyrerio.UiModule.Helper
 
         public void SetECCLevel(ECCLevel newECCLevel)
         {
-            if (Enum.TryParse(Convert.ToString(newECCLevel), out QRCodeGenerator.ECCLevel newECCLevel2))
+            if (Enum.TryParse(Convert.ToString(newECCLevel), out QRCodeGenerator.ECCLevel qrECCLevel))
             {
-                ECCLevel = newECCLevel2;
+                ECCLevel = qrECCLevel;
             }
             else
             {

@@ -136,7 +136,7 @@ namespace Cyrerio.ViewModel.Common
 
         public override async Task<IMemoThumbnail> GetThumbnailAsync()
         {
-            return await Cyrerio.Common.IoC.IoCProvider.GetSingleton<IDispatherService>().RunAsync(() =>
+            return await Cyrerio.Common.IoC.IoCProvider.GetSingleton<IDispatcherService>().RunAsync(() =>
             {
                 return GetThumbnail();
             });

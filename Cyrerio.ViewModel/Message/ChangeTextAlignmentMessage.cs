@@ -4,13 +4,13 @@ namespace Cyrerio.ViewModel.Message
 {
     public class ChangeTextAlignmentMessage : BaseMessage
     {
-        public ChangeTextAlignmentMessage(VerticalTextAilgnment verticalTextAilgnment, HorizontalTextAlignment horizontalTextAlignment)
+        public ChangeTextAlignmentMessage(VerticalTextAlignment verticalTextAlignment, HorizontalTextAlignment horizontalTextAlignment)
         {
-            VerticalTextAilgnment = verticalTextAilgnment;
+            VerticalTextAlignment = verticalTextAlignment;
             HorizontalTextAlignment = horizontalTextAlignment;
         }
 
-        public VerticalTextAilgnment VerticalTextAilgnment { get; }
+        public VerticalTextAlignment VerticalTextAlignment { get; }
 
         public HorizontalTextAlignment HorizontalTextAlignment { get; }
     }

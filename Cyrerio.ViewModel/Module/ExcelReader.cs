@@ -403,7 +403,7 @@ namespace Cyrerio.ViewModel.Module
                 {
                     using (IExcelReader reader = service.CreateReader(excelFilePath))
                     {
-                        return reader.GetShettNames().ToArray();
+                        return reader.GetSheetNames().ToArray();
                     }
                 }
             }
@@ -420,7 +420,7 @@ namespace Cyrerio.ViewModel.Module
                 {
                     using (IExcelReader reader = service.CreateReader(excelFilePath))
                     {
-                        _sheetNames = reader.GetShettNames().ToArray();
+                        _sheetNames = reader.GetSheetNames().ToArray();
 
                         if (string.IsNullOrWhiteSpace(sheetName))
                         {

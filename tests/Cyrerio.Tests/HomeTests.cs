@@ -87,7 +87,7 @@ namespace Cyrerio.Tests
 
                 Assert.Equal(AppSettings.Instance.MemoDirectory, Tabs.Single().Info.DirectoryName);
                 Assert.Equal("tpl.nlb", ((TextLayerModel)Canvas.Layers.Single().LayerModel).Text);
-                Assert.Empty(((OpenRecentMenuViewModel)Top.HamburgerMenu.HambugerSideMenuView).OpenRecentItems);
+                Assert.Empty(((OpenRecentMenuViewModel)Top.HamburgerMenu.HamburgerSideMenuView).OpenRecentItems);
             }
             finally
             {
@@ -102,7 +102,7 @@ namespace Cyrerio.Tests
             Assert.Equal("a", Tabs.Single().Title);
             Tabs.Single().OnTabCloseCommand.Execute(new Ev());
 
-            var recent = (OpenRecentMenuViewModel)Top.HamburgerMenu.HambugerSideMenuView;
+            var recent = (OpenRecentMenuViewModel)Top.HamburgerMenu.HamburgerSideMenuView;
             recent.OpenRecentItems.Single().OnSelectCommand.Execute(null);
             Assert.Equal("a", Tabs.Single().Title);
             recent.OnClearCommand.Execute(null);

@@ -91,11 +91,11 @@ namespace Cyrerio.Tests
             menu.OnChangeItalicCommand.Execute(null);
             menu.OnChangeUnderlineCommand.Execute(null);
             menu.OnChangeHorizontalTextAlignmentCommand.Execute("Center");
-            menu.OnChangeVerticalTextAilgnmentCommand.Execute("Bottom");
+            menu.OnChangeVerticalTextAlignmentCommand.Execute("Bottom");
 
             var text = (TextLayerViewModel)Canvas.Layers[0];
             Assert.Equal(("Gulim", 20.0, true, true, true), (text.Typeface, text.FontSize, text.IsBold, text.IsItalic, text.IsUnderline));
-            Assert.Equal((HorizontalTextAlignment.Center, VerticalTextAilgnment.Bottom), (text.HorizontalTextAlignment, text.VerticalTextAilgnment));
+            Assert.Equal((HorizontalTextAlignment.Center, VerticalTextAlignment.Bottom), (text.HorizontalTextAlignment, text.VerticalTextAlignment));
             Assert.Null(((TextLayerViewModel)Canvas.Layers[1]).Typeface);
         }
 

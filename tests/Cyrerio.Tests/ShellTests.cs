@@ -17,12 +17,12 @@ namespace Cyrerio.Tests
             Main.Show();
             Main.OnLoadedCommand.Execute(null); // the user closes the terms without agreeing
             Assert.IsType<TermsOfUseWindowViewModel>(TestHost.Shown.Last());
-            Assert.False(Main.IsOpend);
+            Assert.False(Main.IsOpened);
 
             TestHost.OnShowDialog = window => ((TermsOfUseWindowViewModel)window).OnAgreeCommand.Execute(null);
             Main.Show();
             Main.OnLoadedCommand.Execute(null);
-            Assert.True(Main.IsOpend);
+            Assert.True(Main.IsOpened);
             Assert.True(File.Exists(Path.Combine(AppSettings.Instance.ConfigDirectory, "termsOfService.json")));
         }
 
@@ -45,7 +45,7 @@ namespace Cyrerio.Tests
 
             Main.Show();
             Top.HamburgerMenu.OnExitCommand.Execute(null);
-            Assert.False(Main.IsOpend);
+            Assert.False(Main.IsOpened);
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace Cyrerio.Tests
 
             IoCProvider.ClearSingleton();
             IoCProvider.ClearInstance();
-            IoCProvider.RegisterSingleton<IDispatherService>(new InlineDispatcher());
+            IoCProvider.RegisterSingleton<IDispatcherService>(new InlineDispatcher());
             IoCProvider.RegisterSingleton<IImageHelper>(new FileImageHelper());
             IoCProvider.RegisterSingleton<IFontHelper>(new InstalledFontHelper());
             IoCProvider.RegisterInstance<IWindowService>(typeof(UserWindowService));
@@ -56,7 +56,7 @@ namespace Cyrerio.Tests
         }
     }
 
-    internal class InlineDispatcher : IDispatherService
+    internal class InlineDispatcher : IDispatcherService
     {
         public void Reset() { }
         public void CheckBeginInvokeOnUI(Action action) => action();

@@ -47,7 +47,7 @@ namespace Cyrerio.Label.Views
             {
                 _layer.PropertyChanged += OnLayerPropertyChanged;
                 Load();
-                ApplyStyle(nameof(TextLayerViewModel.VerticalTextAilgnment));
+                ApplyStyle(nameof(TextLayerViewModel.VerticalTextAlignment));
             }
         }
 
@@ -125,8 +125,8 @@ namespace Cyrerio.Label.Views
                 case nameof(TextLayerViewModel.HorizontalTextAlignment):
                     range.ApplyPropertyValue(Paragraph.TextAlignmentProperty, Enum.Parse(typeof(TextAlignment), _layer.HorizontalTextAlignment.ToString()));
                     return true;
-                case nameof(TextLayerViewModel.VerticalTextAilgnment):
-                    Editor.VerticalAlignment = (VerticalAlignment)Enum.Parse(typeof(VerticalAlignment), _layer.VerticalTextAilgnment.ToString());
+                case nameof(TextLayerViewModel.VerticalTextAlignment):
+                    Editor.VerticalAlignment = (VerticalAlignment)Enum.Parse(typeof(VerticalAlignment), _layer.VerticalTextAlignment.ToString());
                     return false;
             }
 
@@ -180,7 +180,7 @@ namespace Cyrerio.Label.Views
                 Equals(selection.GetPropertyValue(TextElement.FontWeightProperty), FontWeights.Bold),
                 Equals(selection.GetPropertyValue(TextElement.FontStyleProperty), FontStyles.Italic),
                 selection.GetPropertyValue(Inline.TextDecorationsProperty) is TextDecorationCollection decorations && decorations.Count > 0,
-                _layer.VerticalTextAilgnment.ToString(),
+                _layer.VerticalTextAlignment.ToString(),
                 Convert.ToString(selection.GetPropertyValue(Paragraph.TextAlignmentProperty))));
         }
     }

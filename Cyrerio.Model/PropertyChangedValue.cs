@@ -1,8 +1,8 @@
 namespace Cyrerio.Model
 {
-    public struct ProperyChangedValue<T>
+    public struct PropertyChangedValue<T>
     {
-        public ProperyChangedValue(T oldValue, T newValue)
+        public PropertyChangedValue(T oldValue, T newValue)
         {
             OldValue = oldValue;
             NewValue = newValue;
