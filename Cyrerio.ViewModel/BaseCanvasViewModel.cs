@@ -425,7 +425,7 @@ namespace Cyrerio.ViewModel
                 int hashCode = SelectedLayer.LayerModel.GetHashCode();
                 BaseLayerCommand command = message.ChangeVerticalFlip
                     ? new ChangeVerticalFlipCommand(Layers, hashCode)
-                    : (BaseLayerCommand)new ChangeHorizontalFlipCommand(Layers, hashCode);
+                    : new ChangeHorizontalFlipCommand(Layers, hashCode);
 
                 command.Execute();
                 RequestAddHistory(command);

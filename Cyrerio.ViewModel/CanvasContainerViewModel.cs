@@ -30,7 +30,7 @@ namespace Cyrerio.ViewModel
         public string ScaleInfo => $"{Math.Round(Scale * 100)}%";
         public string MemoTitle => Path.GetFileNameWithoutExtension(this.CanvasView.MemoInfo.FullName);
         public string MemoSizeInfo => "용지 크기 " + Management[this.Token].GetPaperInfo();
-        public double PaperMargin => ((IMemoThumbnail)this.CanvasView).PaperMargin;
+        public double PaperMargin => this.CanvasView.PaperMargin;
         public double Ratio => Singleton<AppSettings>.Instance.DIU / Singleton<PrinterManager>.Instance.PrinterDpi;
 
         #region Commands
@@ -44,18 +44,14 @@ namespace Cyrerio.ViewModel
         {
             using (e)
             {
-                var data = e.GetData(typeof(LayerType));
-
-                if (data is LayerType type)
+                if (e.GetData(typeof(LayerType)) is LayerType type)
                 {
                     MessengerInstance.Send(new AddLayerMessage(type, e.GetPositionX(), e.GetPositionY()));
 
                     return;
                 }
 
-                var columnData = e.GetData(typeof(int));
-
-                if (columnData is int columnIndex)
+                if (e.GetData(typeof(int)) is int columnIndex)
                 {
                     MessengerInstance.Send(new AddLayerMessage<int>(LayerType.Text, e.GetPositionX(), e.GetPositionY(), columnIndex));
 

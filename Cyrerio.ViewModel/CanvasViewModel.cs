@@ -241,7 +241,7 @@ namespace Cyrerio.ViewModel
             {
                 PaperType = PaperType,
                 Orientation = Orientation,
-                ExcelData = ((ICloneable)Model.ExcelData)?.Clone() as IExcelData,
+                ExcelData = Model.ExcelData?.Clone() as IExcelData,
                 Layers = Layers.Select(layerViewModel => layerViewModel.LayerModel.Clone())
                                 .OfType<BaseLayerModel>()
                                 .ToArray()

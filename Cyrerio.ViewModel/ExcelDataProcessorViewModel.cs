@@ -15,7 +15,7 @@ namespace Cyrerio.ViewModel
         {
         }
 
-        public bool IsCanPreviousStep => Convert.ToInt32(Step) > Convert.ToInt32(ImportDataStep.ChooseRow);
+        public bool IsCanPreviousStep => Step > ImportDataStep.ChooseRow;
 
         public bool IsCanNextStep
         {
@@ -26,7 +26,7 @@ namespace Cyrerio.ViewModel
                     return Model.SelectedColumnsIndex != null && Model.SelectedColumnsIndex.Length > 0;
                 }
 
-                return Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.SelectDataFieldRange);
+                return Step <= ImportDataStep.SelectDataFieldRange;
             }
         }
 
@@ -62,7 +62,7 @@ namespace Cyrerio.ViewModel
 
         public string PreviousStepDescription => IsCanPreviousStep ? "이전" : "파일 다시 불러오기";
 
-        public string NextStepDescription => IsCanNextStep && Convert.ToInt32(Step) <= Convert.ToInt32(ImportDataStep.ChooseTheFields) ? "다음" : "완료";
+        public string NextStepDescription => IsCanNextStep && Step <= ImportDataStep.ChooseTheFields ? "다음" : "완료";
 
         public RelayCommand OnPreviousStepCommand => new RelayCommand(() =>
         {

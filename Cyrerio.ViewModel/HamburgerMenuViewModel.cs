@@ -93,7 +93,7 @@ namespace Cyrerio.ViewModel
         {
             foreach (HamburgerMenuType item in Enum.GetValues(typeof(HamburgerMenuType)).Cast<HamburgerMenuType>())
             {
-                if((int)item < (int)HamburgerMenuType.ProgramInfo)
+                if(item < HamburgerMenuType.ProgramInfo)
                 {
                     CanvasMenus.Add(CreateHamburgerMenuItem(item));
                 }
@@ -107,7 +107,7 @@ namespace Cyrerio.ViewModel
         {
             foreach (HamburgerMenuType item in Enum.GetValues(typeof(HamburgerMenuType)).Cast<HamburgerMenuType>())
             {
-                if((int)item >= (int)HamburgerMenuType.ProgramInfo)
+                if(item >= HamburgerMenuType.ProgramInfo)
                 {
                    BaseMenus.Add(CreateHamburgerMenuItem(item));
                 }

@@ -101,7 +101,7 @@ namespace Cyrerio.ViewModel
             BarcodeContainerLayer.Dimension = layerModel.Dimension;
             BarcodeContainerLayer.Type = layerModel.BarcodeType;
             Data = layerModel.Data;
-            IsInputLocked = ((Model.BaseLinkedDataLayerModel)layerModel).ColumnIndex > -1; 
+            IsInputLocked = layerModel.ColumnIndex > -1; 
             MessengerInstance.Send(new SelectBarcodeTypeMessage(layerModel.BarcodeType, layerModel.Dimension));
         }
 

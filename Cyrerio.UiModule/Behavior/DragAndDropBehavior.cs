@@ -41,7 +41,7 @@ namespace Cyrerio.UiModule.Behavior
         {
             if (Format != null && Data != null && e.OriginalSource == AssociatedObject && e.LeftButton == MouseButtonState.Pressed)
             {
-                var currentPoint = e.GetPosition((IInputElement)null);
+                var currentPoint = e.GetPosition(null);
 
                 OnDragDrop(e.OriginalSource as DependencyObject, currentPoint);
             }

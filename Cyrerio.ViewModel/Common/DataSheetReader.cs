@@ -24,7 +24,6 @@ namespace Cyrerio.ViewModel.Common
             if (jObject != null)
             {
                 var model = new DataSheetModel();
-                var properties = model.GetType().GetProperties();
 
                 var tokens = jObject.Value<JArray>(model.GetType().Name);
                 foreach (var token in tokens)

@@ -199,8 +199,7 @@ namespace Cyrerio.ViewModel.Common
             var property = jProperties.FirstOrDefault(jProperty => jProperty.Name == model.GetType().Name);
             if (property != null)
             {
-                var properties = GetPropertyInfos(model.GetType());
-                foreach (var propertyInfo in properties)
+                foreach (var propertyInfo in GetPropertyInfos(model.GetType()))
                 {
                     var jObject = property.Value.Value<JArray>().Children().OfType<JObject>().FirstOrDefault(jObj => jObj.ContainsKey(propertyInfo.Name));
                     if (jObject != null)

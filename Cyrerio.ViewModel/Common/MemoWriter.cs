@@ -169,7 +169,7 @@ namespace Cyrerio.ViewModel.Common
 
         private LayerType GetLayerType(BaseLayerModel layerModel)
         {
-            if (Enum.TryParse(Convert.ToString(layerModel.GetType().Name.Replace("LayerModel", string.Empty)), out LayerType result))
+            if (Enum.TryParse(layerModel.GetType().Name.Replace("LayerModel", string.Empty), out LayerType result))
             {
                 return result;
             }

@@ -254,12 +254,11 @@ namespace Cyrerio.ViewModel.Module
 
         private GetObjectRequest CreateObjectRequest(string bucketName, string key)
         {
-            GetObjectRequest request = new GetObjectRequest
+            return new GetObjectRequest
             {
                 BucketName = bucketName,
                 Key = key
             };
-            return request;
         }
 
         private string GetLanguage()

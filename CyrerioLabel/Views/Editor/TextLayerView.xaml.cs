@@ -103,7 +103,7 @@ namespace Cyrerio.Label.Views
         /// </summary>
         private bool ApplyStyle(string propertyName)
         {
-            var range = Editor.Selection.IsEmpty ? new TextRange(Editor.Document.ContentStart, Editor.Document.ContentEnd) : (TextRange)Editor.Selection;
+            var range = Editor.Selection.IsEmpty ? new TextRange(Editor.Document.ContentStart, Editor.Document.ContentEnd) : Editor.Selection;
 
             switch (propertyName)
             {
