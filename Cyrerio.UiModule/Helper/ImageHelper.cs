@@ -1,3 +1,4 @@
+using Cyrerio.Common;
 using Cyrerio.Common.Helper;
 using Cyrerio.Define.Helper;
 using SkiaSharp;
@@ -178,7 +179,7 @@ namespace Cyrerio.UiModule.Helper
             {
                 double pixelWidth = Convert.ToDouble(uiElement.GetValue(FrameworkElement.WidthProperty));
                 double pixelHeight = Convert.ToDouble(uiElement.GetValue(FrameworkElement.HeightProperty));
-                double resolution = dpi ?? 96;
+                double resolution = dpi ?? AppSettings.Instance.DIU;
 
                 Size size = new Size(pixelWidth, pixelHeight);
                 uiElement.Measure(size);
