@@ -3,11 +3,11 @@ namespace Cyrerio.ViewModel
     public enum MainContentType
     {
         /// <summary>
-        /// HomeContentsViewModel
+        /// HomeContentViewModel
         /// </summary>
         Home,
         /// <summary>
-        /// EditorContentsViewModel
+        /// EditorContentViewModel
         /// </summary>
         Editor
     }

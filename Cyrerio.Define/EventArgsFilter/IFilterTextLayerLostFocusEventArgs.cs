@@ -1,7 +1,7 @@
 namespace Cyrerio.Define.EventArgsFilter
 {
     /// <summary>
-    /// IFilterTextLayerLostFocusArgs
+    /// IFilterTextLayerLostFocusEventArgs
     /// </summary>
     public interface IFilterTextLayerLostFocusEventArgs : IBaseFilterEventArgs, System.IDisposable
     {

@@ -3,7 +3,7 @@ using System;
 namespace Cyrerio.Define.EventArgsFilter
 {
     /// <summary>
-    /// IFilterTextLayerUpdatedArgs
+    /// IFilterTextLayerUpdatedEventArgs
     /// </summary>
     public interface IFilterTextLayerUpdatedEventArgs : IDisposable
     {
