@@ -39,12 +39,10 @@ namespace Cyrerio.Common
             }
 
             var ids = GuidManager.guids[key];
-            while (ids.Contains(guid))
+            if (!ids.Contains(guid))
             {
-                guid = Guid.NewGuid();
+                ids.Add(guid);
             }
-
-            ids.Add(guid);
         }
 
         public static void Remove(string key, Guid guid)
@@ -57,7 +55,10 @@ namespace Cyrerio.Common
 
         public static void Clear(string key)
         {
-            GuidManager.guids[key].Clear();
+            if (GuidManager.guids.ContainsKey(key))
+            {
+                GuidManager.guids[key].Clear();
+            }
         }
 
         public static bool IsContains(string key, Guid guid)

@@ -23,7 +23,8 @@ namespace Cyrerio.Common
             {
                 if (string.IsNullOrWhiteSpace(this._windowsName))
                 {
-                    using (var objectCollection = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem").Get())
+                    using (var searcher = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+                    using (var objectCollection = searcher.Get())
                     {
                         this._windowsName = Convert
                             .ToString(objectCollection.Cast<ManagementObject>().Select(managementObject => managementObject.GetPropertyValue("Caption")).FirstOrDefault());

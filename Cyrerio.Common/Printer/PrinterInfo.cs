@@ -70,7 +70,7 @@ namespace Cyrerio.Common
         {
             try
             {
-                var server = new LocalPrintServer();
+                using (var server = new LocalPrintServer())
                 using (PrintQueue pQueue = server.GetPrintQueue(this.PrinterName))
                 {
                     this.PrinterName = pQueue.Name;
@@ -103,7 +103,7 @@ namespace Cyrerio.Common
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.DriverName?.GetHashCode() ?? 0;
         }
 
         public override string ToString()

@@ -42,7 +42,8 @@ namespace Cyrerio.Common
             var list = new List<PrinterInfo>();
             try
             {
-                using (var pQueues = new LocalPrintServer().GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections }))
+                using (var server = new LocalPrintServer())
+                using (var pQueues = server.GetPrintQueues(new[] { EnumeratedPrintQueueTypes.Local, EnumeratedPrintQueueTypes.Connections }))
                 {
                     foreach (var pQueue in pQueues)
                     using (pQueue)

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using Cyrerio.Common;
 using Cyrerio.Model;
 using Xunit;
 
@@ -27,6 +29,17 @@ namespace Cyrerio.Tests
 
             Assert.Equal(1, names.IndexOf(name => name == "b"));
             Assert.Equal(-1, names.IndexOf(name => name == "c"));
+        }
+
+        [Fact]
+        public void GuidManagerClearsAKeyAndLeavesAKeyNeverUsedAlone()
+        {
+            var guid = Guid.NewGuid();
+            GuidManager.Register("layers", guid);
+            GuidManager.Clear("layers");
+            GuidManager.Clear("never used");
+
+            Assert.False(GuidManager.IsContains("layers", guid));
         }
     }
 }
