@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media.Imaging;
 
@@ -19,7 +20,7 @@ namespace Cyrerio.UiModule.AttachedProperty
 
         public static IList<byte> GetBytes(UIElement uIElement)
         {
-            return uIElement.GetValue(BytesProperty) as byte[];
+            return uIElement.GetValue(BytesProperty) as IList<byte>;
         }
 
         public static void SetBytes(UIElement uIElement, IList<byte> value)
@@ -31,7 +32,7 @@ namespace Cyrerio.UiModule.AttachedProperty
         {
             if (d is System.Windows.Controls.Image image && e.NewValue != null)
             {
-                var writeableBitmap = Helper.ImageHelper.GetImageFromBytes(e.NewValue as byte[]);
+                var writeableBitmap = Helper.ImageHelper.GetImageFromBytes(((IList<byte>)e.NewValue).ToArray());
 
                 // Rotate。
                 if (Enum.TryParse(image.GetValue(RotationProperty).ToString(), out Rotation rotation) && rotation != Rotation.Rotate0)

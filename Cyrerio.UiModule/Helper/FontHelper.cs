@@ -59,6 +59,12 @@ namespace Cyrerio.UiModule.Helper
 
         public static string GetFamilyTypefaceName(FamilyTypeface familyTypeface)
         {
+            var language = XmlLanguage.GetLanguage(CultureInfo.CurrentUICulture.Name);
+            if (familyTypeface.AdjustedFaceNames.ContainsKey(language))
+            {
+                return familyTypeface.AdjustedFaceNames[language];
+            }
+
             string name = string.Empty;
             foreach (var item in familyTypeface.AdjustedFaceNames)
             {

@@ -130,7 +130,9 @@ namespace Cyrerio.UiModule.Helper
                 }
 
                 current = parent;
-            } while (true);
+            } while (current != null);
+
+            return null;
         }
     }
 }
