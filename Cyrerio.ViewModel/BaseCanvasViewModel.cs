@@ -601,6 +601,11 @@ namespace Cyrerio.ViewModel
 
         public virtual void Dispose()
         {
+            foreach (ILayerViewModel<BaseLayerModel> layer in Layers)
+            {
+                layer.Dispose();
+            }
+
             Model = null;
             MessengerInstance.Unregister(this);
             Cleanup();

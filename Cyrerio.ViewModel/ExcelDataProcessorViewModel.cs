@@ -150,6 +150,7 @@ namespace Cyrerio.ViewModel
         protected override void OnSelectedColumnsIndexChanged(ExcelSelectedColumnsIndexChanged e)
         {
             RaisePropertyChanged(() => IsCanNextStep);
+            RaisePropertyChanged(() => NextStepDescription);
             RaisePropertyChanged(() => ChooseTheFieldsDescription);
         }
 

@@ -152,8 +152,10 @@ namespace Cyrerio.ViewModel
 
             double fontSize = 8;
 
-            while (fontSize < 72)
+            while (fontSize <= 72)
             {
+                fontSizes.Add(fontSize);
+
                 if (fontSize >= 36)
                 {
                     fontSize += 12;
@@ -170,8 +172,6 @@ namespace Cyrerio.ViewModel
                 {
                     fontSize += 1;
                 }
-
-                fontSizes.Add(fontSize);
             }
 
             return fontSizes.ToArray();

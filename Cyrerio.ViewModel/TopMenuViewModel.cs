@@ -218,7 +218,7 @@ namespace Cyrerio.ViewModel
                 SelectHomeTab();
                 return;
             }
-            if (!IsHomeTabSelected)
+            if (!IsHomeTabSelected && Tabs[tabIndex].IsSelected)
             {
                 // if close last tab
                 if (tabIndex == Tabs.Count - 1)

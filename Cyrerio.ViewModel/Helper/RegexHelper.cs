@@ -13,7 +13,7 @@ namespace Cyrerio.ViewModel.Helper
             string pattern = @"[\x00-\x7F]";
             string replacement = string.Empty;
             string result = Regex.Replace(input, pattern, replacement, RegexOptions.ECMAScript);
-            return !string.IsNullOrWhiteSpace(result);
+            return !string.IsNullOrEmpty(result);
         }
 
         public static bool ContainsDisallowedChars(string input, string regex)

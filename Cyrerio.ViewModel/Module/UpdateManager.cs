@@ -153,7 +153,7 @@ namespace Cyrerio.ViewModel.Module
         /// <summary>
         /// 업데이트가 필요한 경우, 인스톨러 파일을 다운로드 합니다.
         /// </summary>
-        public bool InstallerFileDownload()
+        public bool InstallerFileDownload(CancellationToken cancellationToken = default)
         {
             Singleton<LogManager>.Instance.Trace("Start Updating Application");
 
@@ -162,9 +162,9 @@ namespace Cyrerio.ViewModel.Module
             string tempTargetPath = Path.Combine(Singleton<AppSettings>.Instance.TemporaryDirectory, installerFileName);
             try
             {
-                using (GetObjectResponse response = AWSClient.GetObject(CreateObjectRequest("cyrerio", objectKey)))
+                using (GetObjectResponse response = AWSClient.GetObjectAsync(CreateObjectRequest("cyrerio", objectKey), cancellationToken).Result)
                 {
-                    response.WriteResponseStreamToFile(tempTargetPath, false);
+                    response.WriteResponseStreamToFileAsync(tempTargetPath, false, cancellationToken).Wait();
                 }
 
                 IsReadyToUpdate = true;
@@ -190,7 +190,7 @@ namespace Cyrerio.ViewModel.Module
                 {
                     return await Task.Factory.StartNew(() =>
                     {
-                        return InstallerFileDownload();
+                        return InstallerFileDownload(cancellationTokenSource.Token);
                     }, cancellationTokenSource.Token);
 
                 }

@@ -95,6 +95,7 @@ namespace Cyrerio.Tests
 
         [Theory]
         [InlineData("가나", "허용하지 않는 문자가 포함되어 있습니다", BarcodeType.CODE39, "")]
+        [InlineData("A\u00A0B", "허용하지 않는 문자가 포함되어 있습니다", BarcodeType.CODE39, "")]
         [InlineData("B+$=", "잘못된 데이터 형식입니다. Code 128 로 변경하시겠습니까?", BarcodeType.CODE128, "B+$=")]
         [InlineData("A#B", "잘못된 데이터 형식입니다. Code 128 로 변경하시겠습니까?", BarcodeType.CODE128, "A#B")]
         [InlineData("ABCDEFGHIJKLMNOPQRSTUVWXYZ", "CODE39 의 데이터 길이는 25자가 최대입니다", BarcodeType.CODE39, "ABCDEFGHIJKLMNOPQRSTUVWXYZ")]

@@ -27,7 +27,10 @@ namespace Cyrerio.Tests
                 Assert.Equal((ImportDataStep.ChooseRow, "파일 다시 불러오기"), (wizard.Step, wizard.PreviousStepDescription));
                 dialog.ExcelView.OnRadioButtonCheckedCommand.Execute(1);
                 wizard.OnNextStepCommand.Execute(null);
+                var raised = new List<string>();
+                wizard.PropertyChanged += (s, e) => raised.Add(e.PropertyName);
                 dialog.ExcelView.SelectedColumnsIndex.Remove(0);
+                Assert.Contains(nameof(wizard.NextStepDescription), raised);
                 wizard.OnNextStepCommand.Execute(null);
                 wizard.StartRangeIndex = 3;
                 Assert.Equal("완료", wizard.NextStepDescription);

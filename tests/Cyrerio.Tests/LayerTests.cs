@@ -85,6 +85,7 @@ namespace Cyrerio.Tests
             Open("a", new TextLayerModel { Name = "T1" }, new TextLayerModel { Name = "T2" });
             Select(0);
             var menu = Menu.LayerMenus.OfType<TextLayerMenuViewModel>().Single();
+            Assert.Equal(new double[] { 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 28, 32, 36, 48, 60, 72 }, menu.FontSizes);
             menu.OnTypefaceSelectionChangedCommand.Execute("Gulim");
             menu.OnFontSizeSelectionChangedCommand.Execute(20.0);
             menu.OnChangeBoldCommand.Execute(null);
@@ -141,6 +142,14 @@ namespace Cyrerio.Tests
 
             Assert.Equal(new[] { "Title" }, Names);
             Assert.Equal("Title", LayerList.LayerListItems.Single().Title);
+
+            // a canvas drawn for a thumbnail, once disposed, leaves its layers answering no rename
+            var model = NewModel(new TextLayerModel { Name = "Text 1" });
+            var thumbnail = new CanvasViewModel(model);
+            ((TextLayerViewModel)thumbnail.Layers.Single()).OnLayerSelectionChangedCommand.Execute(true);
+            thumbnail.Dispose();
+            Main.MessengerInstance.Send(new ChangeNameMessage("Other"));
+            Assert.Equal("Text 1", model.Layers.Single().Name);
         }
 
         [Fact]

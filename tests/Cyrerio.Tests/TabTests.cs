@@ -95,6 +95,13 @@ namespace Cyrerio.Tests
             Assert.Equal(2, TestHost.Shown.OfType<AskToSaveWindowViewModel>().Count());
             Assert.Equal("b", Tabs.Single().Title);
             Assert.True(Editor.IsSelected);
+
+            // closing a tab in the background leaves the selected one selected
+            Open("c");
+            Open("d");
+            Tabs[0].OnTabSelectionCommand.Execute(null);
+            Tabs[2].OnTabCloseCommand.Execute(new Ev());
+            Assert.Equal(new[] { true, false }, Tabs.Select(tab => tab.IsSelected));
         }
 
         [Fact]

@@ -6,8 +6,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -93,6 +96,38 @@ namespace Cyrerio.Tests
             Assert.False(await manager.InstallerFileDownloadAsync(5000));
             Assert.False(manager.IsReadyToUpdate);
             Assert.False(File.Exists(installer));
+        }
+
+        [Fact]
+        public async Task ADownloadStillRunningAtTheTimeoutIsCancelled()
+        {
+            // a server that sends the installer a byte every 300 ms, 6 s in all
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            endpoint = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
+            Environment.SetEnvironmentVariable("AWS_ENDPOINT_URL_S3", endpoint);
+            Task slowServer = Task.Run(async () =>
+            {
+                using (TcpClient client = await listener.AcceptTcpClientAsync())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    await stream.ReadAsync(new byte[4096], 0, 4096);
+                    byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 20\r\n\r\n");
+                    await stream.WriteAsync(head, 0, head.Length);
+                    for (int i = 0; i < 20; i++)
+                    {
+                        await Task.Delay(300);
+                        await stream.WriteAsync(new[] { (byte)'M' }, 0, 1);
+                    }
+                }
+            });
+            UpdateManager manager = NewManager();
+
+            var watch = Stopwatch.StartNew();
+            Assert.False(await manager.InstallerFileDownloadAsync(1000));
+            Assert.InRange(watch.Elapsed.TotalSeconds, 0, 4);
+            Assert.False(manager.IsReadyToUpdate);
+            listener.Stop();
         }
 
         /// <summary>A fresh UpdateManager (the singleton caches the server version); fails unless its S3 client goes to the stand-in.</summary>
